@@ -1,0 +1,7 @@
+namespace Events.UI {
+    /// <summary>
+    /// Fieldless marker message sent for a quit button hit.
+    /// </summary>
+    public class EventHitQuitButton {
+    }
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+namespace GameGUI.Dev
+{
+    public class TextFPS : MonoBehaviour
+    {
+        void Start()
+        {
+
+        }
+
+        void Update()
+        {
+			
+        }
+
+
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace GameGUI.Dev
+{
+    public class TextHeroCoord : MonoBehaviour
+    {
+    }
+}

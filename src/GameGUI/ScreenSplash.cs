@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace GameGUI
+{
+    /// <summary>
+    /// Adds no behavior beyond GUIScreenBase.
+    /// </summary>
+    public class ScreenSplash : GUIScreenBase
+    {
+    }
+}

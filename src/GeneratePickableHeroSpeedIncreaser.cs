@@ -1,0 +1,10 @@
+using UnityEngine;
+using Mechanic.Geometry;
+
+/// <summary>
+/// Only the component type differs from GeneratePickableBase.
+/// </summary>
+public class GeneratePickableHeroSpeedIncreaser : Level.Generator.GeneratePickableBase
+{
+
+}

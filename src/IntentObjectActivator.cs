@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class IntentObjectActivator : IntentBase
+{
+    public override void Apply()
+    {
+        if (Log.Normal()) Debug.Log("IntentObjectDeactivator:Apply");
+
+        // A null list is allowed and does nothing.
+        if (DestinationObjects != null)
+        {
+            foreach (var o in DestinationObjects) o.SetActive(true);
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class IntentPlayEnvironmentSound : IntentBase
+{
+    public string audioID;
+
+    public override void Apply()
+    {
+        base.Apply();
+
+        // Does nothing when no GameProcessor instance exists.
+        if (Alg.Singleton<GameProcessor>.Instance != null)
+        {
+            Alg.Singleton<GameProcessor>.Instance.EnvironmentManager.PlayEnvSound(audioID);
+        };
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Declares nothing of its own, so applying it runs only IntentBase's behaviour.
+/// </summary>
+public class IntentStartWaypointMoving : IntentBase
+{
+
+}

@@ -1,0 +1,9 @@
+using Alg;
+using UnityEngine;
+
+/// <summary>
+/// Empty marker component with no behaviour of its own.
+/// </summary>
+public class ParallaxBackground : MonoBehaviour
+{
+}

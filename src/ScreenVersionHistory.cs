@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds no behavior beyond GUIScreenBase.
+/// </summary>
+[SRIgnore]
+public class ScreenVersionHistory : GameGUI.GUIScreenBase
+{
+}
