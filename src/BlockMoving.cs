@@ -1,7 +1,6 @@
 using System;
 using Alg;
 using DG.Tweening;
-using DG.Tweening.Core.Easing;
 using GameLib.Random;
 using Events;
 using UnityEngine;

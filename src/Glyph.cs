@@ -1,7 +1,6 @@
 using Assets.Plugins.Alg;
 using Mechanic.Geometry;
 using UnityEngine;
-using UnityEngine.Rendering;
 
 public class Glyph : MonoBehaviour
 {

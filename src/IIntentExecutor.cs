@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public interface IIntentExecutor { }
+
 /// <summary>
 /// Intent.
 /// Executor knows nothing about the sender.

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using GameLib.Parser.MathExpression;
 using UnityEngine;
-using UnityEngine.Assertions;
 
 public class TestParserMath : MonoBehaviour {
 

@@ -1,5 +1,4 @@
 using System;
-using Mechanic.Contact;
 using UnityEngine;
 
 public class TileJitter : MonoBehaviour

@@ -1,5 +1,7 @@
 namespace Events
 {
+    public interface IHandle { }
+
     /// <summary>
     /// Marker interface for automatic subscriptions to messages on the bus.
     /// </summary>

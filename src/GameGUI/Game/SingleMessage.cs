@@ -30,7 +30,7 @@ namespace GameGUI.Game
             
         }
 
-        public void ShowMessage(string mainText, string subText, float duration, Color mainColor, Color subColor, bool isShowBG)
+        public void ShowMessage(string mainText, string subText, float duration, Color mainColor, Color subColor, bool isShowBG = false)
         {
             MainText.text = mainText;
             SubText.text = subText;

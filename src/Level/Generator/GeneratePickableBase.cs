@@ -3,7 +3,6 @@ using Assets.Plugins.Alg;
 using Mechanic.Geometry;
 
 using UnityEngine;
-using UnityEngine.Assertions;
 
 namespace Level.Generator
 {

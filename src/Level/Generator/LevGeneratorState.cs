@@ -7,10 +7,7 @@ using Level;
 using Level.Generator;
 using Mechanic.Geometry;
 using Alg;
-using Level.Generator.Objects;
 using Random = GameLib.Random.RandomHelper;
-using Savegame;
-using UnityEngine.Profiling;
 
 // Handles level generation process
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Mechanic.Geometry;
-using Mechanic.Controller.Listener;
 
 
 namespace Mechanic.Controller
@@ -53,7 +52,7 @@ namespace Mechanic.Controller
             }
             
             Surface4 surface = GetSpawningSurface(pattern);
-            Block block = surface.Geometry.Block;
+            Mechanic.Geometry.Block block = surface.Geometry.Block;
 
             var heroObj = Instantiate(HeroModelPrefab, surface.GetWorldCenter(), Quaternion.identity) as GameObject;
 
@@ -174,7 +173,7 @@ namespace Mechanic.Controller
                 return check.SpawningSurface;
             }
 
-            var geometry = pat.GetComponentInChildren<Geometry>(true);
+            var geometry = pat.GetComponentInChildren<Mechanic.Geometry.Geometry>(true);
             _isSpawnedOnBed = !Alg.Singleton<PatternProvider>.Instance.IsInTestMode();
             return geometry.Surfaces[0];
         }

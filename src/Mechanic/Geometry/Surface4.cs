@@ -4,7 +4,6 @@ using System.Linq;
 
 using Assets.Plugins.Alg;
 
-using Level.Error;
 
 using UnityEngine;
 
