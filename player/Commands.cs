@@ -48,7 +48,7 @@ namespace Host
                     pointer.z = 0f;
                     Input.MovePointer(pointer);
                     Input.HoldMouseButton(0);
-                    pressed.SendMessage("OnMouseDown");
+                    pressed.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
                     Frames(1);
                     return "";
                 case "drag":
@@ -62,7 +62,7 @@ namespace Host
                     return "";
                 case "release":
                     Input.ReleaseMouseButton(0);
-                    if (pressed != null) pressed.SendMessage("OnMouseUp");
+                    if (pressed != null) pressed.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
                     pressed = null;
                     Frames(1);
                     return "";
@@ -90,12 +90,15 @@ namespace Host
             int count = argument == null ? 0 : 1;
             foreach (var c in go.GetComponents<MonoBehaviour>())
             {
+                // Parameters past the argument must be optional; they take their defaults, as in a button's OnClick.
                 var m = c.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
-                    .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == count);
+                    .FirstOrDefault(x => x.Name == method && x.GetParameters().Length >= count
+                        && x.GetParameters().Skip(count).All(p => p.IsOptional));
                 if (m == null) continue;
+                var ps = m.GetParameters();
                 try
                 {
-                    m.Invoke(c, count == 0 ? null : new[] { Argument(argument, m.GetParameters()[0].ParameterType) });
+                    m.Invoke(c, ps.Select((p, i) => i < count ? Argument(argument, p.ParameterType) : p.DefaultValue).ToArray());
                 }
                 catch (TargetInvocationException e)
                 {
@@ -148,6 +151,8 @@ namespace Host
                 }
                 s.AppendLine("session: " + JsonUtility.ToJson(game.SessionStat));
             }
+            var cam = Camera.main;
+            if (cam != null) s.AppendLine("camera: at " + V(cam.transform.position) + " angles " + V(cam.transform.eulerAngles));
             s.AppendLine("timeScale: " + F(Time.timeScale));
             s.Append("gui: " + string.Join(" | ", GUI.LastLabels));
             return s.ToString();

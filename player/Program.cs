@@ -21,7 +21,7 @@ namespace Host
             int index = Scenes.Index(scene);
             if (index < 0 || Scenes.Builders[index] == null)
             {
-                Console.Error.WriteLine("no scene " + scene + " (built: loader, game)");
+                Console.Error.WriteLine("no scene " + scene);
                 return 1;
             }
             Start(index, data);

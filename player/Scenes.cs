@@ -15,7 +15,7 @@ namespace Host
 
         // By build index; 2 (preview: LevelPreviewCreator) and 3 (parsers: TestParserMath, TestParserTags)
         // get their builders here with their issue.
-        public static readonly Action[] Builders = { Loader, Game, null, null };
+        public static readonly Action[] Builders = { Loader, Game, ToolScenes.Preview, ToolScenes.Parsers };
 
         public static void Register()
         {
@@ -44,6 +44,7 @@ namespace Host
         {
             RenderSettings.skybox = new Material(Shader.Find("Skybox/Gradient")) { name = "SkyboxGradient" };
             var chapters = GameContent.Chapters();
+            GameContent.RegisterPatterns();
 
             var guiGo = Build.Ui("SimpleGUI", null);
             var gui = guiGo.AddComponent<SimpleGUI>();
@@ -54,6 +55,8 @@ namespace Host
             Build.Text("Title", Build.Screen<ScreenSettings>("Screen.Settings", g).transform, "Settings");
             Build.Text("Message", Build.Screen<ScreenComingSoon>("Screen.ComingSoon", g).transform, "Coming soon");
             Hud(g);
+            GameContent.Scene(g);
+            DevContent.Screens(gui);
 
             var manager = Build.Go("AppStateManager");
             var states = manager.AddComponent<AppStateManager>();
@@ -102,6 +105,7 @@ namespace Host
             var popup = Build.Ui("HUDTextPopupItem", null);
             popup.AddComponent<Text>();
             popup.AddComponent<HUDTextPopupItem>();
+            Mechanics.Popup(popup.GetComponent<HUDTextPopupItem>());
             popups.PrefabHUDTextPopupItem = Build.Prefab(popup);
 
             var score = Build.Ui("ScorePanel", s.transform);

@@ -142,8 +142,9 @@ namespace UnityEngine
 
         public void SendMessage(string methodName) { Send(methodName, false, null); }
         public void SendMessage(string methodName, object value) { Send(methodName, true, value); }
+        public void SendMessage(string methodName, SendMessageOptions options) { Send(methodName, false, null, options == SendMessageOptions.RequireReceiver); }
 
-        void Send(string name, bool hasValue, object value)
+        void Send(string name, bool hasValue, object value, bool requireReceiver = true)
         {
             if (!activeInHierarchy) return;
             bool received = false;
@@ -154,7 +155,9 @@ namespace UnityEngine
                 received = true;
                 Messages.Call(c, m, m.GetParameters().Length == 1 ? new[] { value } : null);
             }
-            if (!received) Debug.LogError("SendMessage " + name + " has no receiver!");
+            if (!received && requireReceiver) Debug.LogError("SendMessage " + name + " has no receiver!");
         }
     }
+
+    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 }

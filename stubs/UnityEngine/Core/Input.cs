@@ -45,7 +45,16 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
         public static bool GetMouseButton(int button) { return held.Contains(KeyCode.Mouse0 + button); }
-        public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out var v) ? v : 0f; }
+        // Unity's default axes: Horizontal is A/D and the left/right arrows, Vertical W/S and up/down.
+        public static float GetAxis(string axisName)
+        {
+            if (axes.TryGetValue(axisName, out var v)) return v;
+            if (axisName == "Horizontal") return Keys(KeyCode.D, KeyCode.RightArrow) - Keys(KeyCode.A, KeyCode.LeftArrow);
+            if (axisName == "Vertical") return Keys(KeyCode.W, KeyCode.UpArrow) - Keys(KeyCode.S, KeyCode.DownArrow);
+            return 0f;
+        }
+
+        static float Keys(KeyCode a, KeyCode b) { return held.Contains(a) || held.Contains(b) ? 1f : 0f; }
 
         // stand-in API: the key (or KeyCode.Mouse0 + button) goes down for the next frame and up after it.
         public static void PressKey(KeyCode key) { HoldKey(key); once.Add(key); }
