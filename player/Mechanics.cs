@@ -1,5 +1,5 @@
 // Level mechanics built in code (issue 6): pickups (butterfly, star, speed up/down), teleporter, moving
-// block, rotating bridge, camera turn, blocks appearing and falling, a message, environment sounds and a
+// block, rotating bridge, camera turn, blocks appearing, falling and breaking, a message, environment sounds and a
 // variator. Paths go along +z; each pattern's triggers are on tiles the hero walks over.
 using System.Collections.Generic;
 using DG.Tweening;
@@ -172,7 +172,7 @@ namespace Host
         }
 
         // "Mechanics", first part (x 0, z 0-13): the camera turns on tile 1 and back on 10; tiles 5 and 6 appear when the
-        // hero steps on 2 and fall when it steps on 9; a message shows and the wind fades in on 1, out on
+        // hero steps on 2 and fall when it steps on 9; tiles 10 and 11 break when it steps on 12; a message shows and the wind fades in on 1, out on
         // 11; a variator picks one of three lamp/tree/rock variants beside the path.
         static void Scenery(GameObject p, Block[] b)
         {
@@ -192,6 +192,13 @@ namespace Host
             fall.blocks = gap;
             fall.maxDelayVariation = 0f;
             Patterns.Trigger<TriggerStepSurface>(b[9].Surface().gameObject, 1, fall);
+            var broken = new[] { b[10], b[11] };
+            foreach (var t in broken) t.TileModel.gameObject.AddComponent<TileBreakAnim>().Animator = t.TileModel.GetComponent<Animator>();
+            var breaking = Patterns.Intent<IntentBlocksFall>(b[12].Surface().gameObject);
+            breaking.blocks = broken;
+            breaking.animationType = BaseDisappearAnimation.DisappearType.Break;
+            breaking.maxDelayVariation = 0f;
+            Patterns.Trigger<TriggerStepSurface>(b[12].Surface().gameObject, 1, breaking);
 
             var variator = p.AddComponent<Variator>();
             variator.Log.LogLevel = LogChecker.Level.Normal;

@@ -21,6 +21,9 @@ namespace Host
             }
         }
 
+        // The tiles' plain material; each tile's renderer makes its own copy when it is tinted.
+        static readonly Material TileMaterial = new Material(Shader.Find("Standard")) { name = "Tile" };
+
         // A pattern root: Pattern (no entries or exits yet), Group, Tags from a space or comma separated list.
         public static GameObject Pattern(string name, string tags)
         {
@@ -33,16 +36,15 @@ namespace Host
             return root;
         }
 
-        // A block at a cell of the pattern (or of a sub-group): Block with a tile (MeshRenderer,
+        // A block at a cell of the pattern (or of a sub-group): Block with its TileModel (MeshRenderer,
         // Animator, TileJitter), a "Geometry" child (Geometry, MeshFilter, MeshRenderer) and its top face, the
         // Surface4 on the Geometry's child "Surface". The hero stands at cell + (0, 0.5, 0).
         public static Block Block(GameObject pattern, Vector3 cell, Transform parent = null)
         {
             var go = Build.Go("Block", parent != null ? parent : pattern.transform).At(cell.x, cell.y, cell.z);
             var block = go.AddComponent<Block>();
-            // Not set as the block's TileModel: LevGeneratorState tints TileModel by an active-only search
-            // while the copy is inactive (see notes/src-mends.md).
-            Build.Go("Tile", go.transform, typeof(MeshRenderer), typeof(Animator), typeof(TileJitter));
+            block.TileModel = Build.Go("Tile", go.transform, typeof(MeshRenderer), typeof(Animator), typeof(TileJitter)).transform;
+            block.TileModel.GetComponent<MeshRenderer>().sharedMaterial = TileMaterial;
             var geo = Build.Go("Geometry", go.transform);
             var filter = geo.AddComponent<MeshFilter>();
             filter.sharedMesh = Top;

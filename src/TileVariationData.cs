@@ -21,7 +21,7 @@ public class TileVariationData
 	/// Tilt on x and z is drawn in the configured ranges; y turns in quarter steps. Example: t of
 	/// 0.6 gives 180, t of 0.25 or below gives 0.
 	/// </summary>
-	public Vector3 GetRandomRotation(RandomHelper rndg) {
+	public Vector3 GetRandomRotation(ref RandomHelper rndg) {
 		float t = rndg.ValueFloat();
 		float xAxisRotation = Mathf.Lerp(xAxisRotationMin, xAxisRotationMax, t);
 		t = rndg.ValueFloat();
@@ -39,7 +39,7 @@ public class TileVariationData
 	/// <summary>
 	/// One draw blends the two colors; 0 gives minColor and 1 gives maxColor.
 	/// </summary>
-	public Color GetRandomColor(RandomHelper rndg) {
+	public Color GetRandomColor(ref RandomHelper rndg) {
 		return Color.Lerp(minColor, maxColor, rndg.ValueFloat());
 	}
 }

@@ -80,6 +80,9 @@ namespace Game.Tests
             var blocks = GameProcessor.Instance.LevelGen.GetComponentsInChildren<Block>(true);
             Assert.All(blocks, b => Assert.Equal(b.Pattern.name == "Bed:0000" || (b.InitialLocalPosition + b.Pattern.transform.position).magnitude < 9.9f, b.gameObject.activeSelf));
             Assert.Contains(blocks, b => !b.gameObject.activeSelf);
+            // The decor stream tints the start pattern's tiles: they differ, and repeat by seed.
+            var tints = Tints();
+            Assert.True(tints.Distinct().Count() > 1);
 
             Commands.Run("tap");
             Walk(6f);
@@ -90,7 +93,11 @@ namespace Game.Tests
 
             Play();
             Assert.Equal(first, Spawned());
+            Assert.Equal(tints, Tints());
         }
+
+        static Color[] Tints() => GameProcessor.Instance.LevelGen.GetComponentsInChildren<Block>(true).Where(b => b.Pattern.name == "Bed:0000")
+            .Select(b => b.TileModel.GetComponent<MeshRenderer>().material.color).ToArray();
 
         [Fact]
         public void Job4_HeroSleepsWakesWalksTurnsAndSpeedsUp()
@@ -105,7 +112,14 @@ namespace Game.Tests
             float speed = Hero.GetSpeedProcessor().CurrentSpeed;
             // Paths go +z then +x: at the first corner a tap turns the hero toward the tile on its right.
             taps = 0;
-            Walk(20f, () => taps == 1);
+            // A stepped tile shakes: it dips under its block and comes back.
+            bool shook = false;
+            Walk(20f, () =>
+            {
+                shook |= GameProcessor.Instance.LevelGen.GetComponentsInChildren<Block>().Any(b => b.TileModel.localPosition.y < -0.01f);
+                return taps == 1;
+            });
+            Assert.True(shook);
             var corner = Hero.CurrentIntersection.Block.transform.position;
             Assert.True(Vector3.Dot(Hero.HeroModel.transform.forward, Vector3.right) > 0.99f);
             Walk(1f, null, false);

@@ -104,12 +104,14 @@ namespace Game.Tests
             var blocks = root.GetComponentsInChildren<Block>(true);
             var gap = blocks.Where(b => !b.gameObject.activeSelf && b.transform.localPosition.z is 5f or 6f).ToArray();
             Assert.Equal(2, gap.Length);
+            var breaking = blocks.Where(b => b.transform.parent == root && b.transform.localPosition.x == 0f && b.transform.localPosition.z is 10f or 11f).ToArray();
+            Assert.Equal(2, breaking.Length);
             var rig = CameraController.Instance.transform;
             var wind = GameProcessor.Instance.EnvironmentManager.environmentalSounds.First(a => a.ID == "Wind").audioSource;
             var teleporter = root.GetComponentInChildren<Teleporter>(true);
             var ferry = root.GetComponentInChildren<BlockMoving>(true).transform;
             var pivot = root.Find("Pivot");
-            bool frozen = false, message = false, turned = false, appeared = false, windUp = false, teleported = false, carried = false;
+            bool frozen = false, message = false, turned = false, appeared = false, windUp = false, teleported = false, carried = false, broke = false;
             Assert.True(Walk(30, () =>
             {
                 var look = Look();
@@ -120,9 +122,10 @@ namespace Game.Tests
                 windUp |= wind.isPlaying && wind.volume > 0.99f;
                 teleported |= Hero.CurrentIntersection.Surface == teleporter.Destination;
                 carried |= Hero.HeroModel.transform.parent == ferry && ferry.localPosition.x > 4.9f;
+                broke |= breaking.All(b => b.BlockAnimation.TileBreakAnim.IsBroken);
                 return !On("Mechanics");
             }));
-            Assert.True(frozen && turned && message && appeared && windUp && teleported && carried);
+            Assert.True(frozen && turned && message && appeared && windUp && teleported && carried && broke);
             Assert.Equal(0f, Angle(rig.eulerAngles.y), 1);
             Assert.True(gap.All(b => b == null || b.BlockAnimation.IsFalling()));
             Assert.False(wind.isPlaying);

@@ -157,8 +157,8 @@ public class LevGeneratorState
             {
                 // Tilt and tint use the decor stream, so visual variety does not shift the block
                 // stream that picks entries and exits.
-                block.TileModel.transform.localEulerAngles = data.GetRandomRotation(Data.RandomDecors);
-                block.TileModel.GetComponentInChildren<MeshRenderer>().material.color = data.GetRandomColor(Data.RandomDecors);
+                block.TileModel.transform.localEulerAngles = data.GetRandomRotation(ref Data.RandomDecors);
+                block.TileModel.GetComponentInChildren<MeshRenderer>().material.color = data.GetRandomColor(ref Data.RandomDecors);
             }
 
             Data.BlocksGenerated++;

@@ -115,7 +115,8 @@ namespace UnityEngine
         public Component GetComponent(Type type) { return comps.FirstOrDefault(type.IsInstanceOfType); }
         public T[] GetComponents<T>() { return comps.OfType<T>().ToArray(); }
 
-        public T GetComponentInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
+        // The object itself is searched whatever its active state, as in Unity; its children as GetComponentsInChildren does.
+        public T GetComponentInChildren<T>(bool includeInactive = false) { return comps.OfType<T>().Concat(GetComponentsInChildren<T>(includeInactive)).FirstOrDefault(); }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
