@@ -32,7 +32,11 @@ namespace Host
                 case "tap":
                     Input.MovePointer(new Vector3(Screen.width / 2f, Screen.height / 2f, 0f));
                     Input.PressMouseButton(0);
+                    // A screen other than the HUD on top of the SimpleGUI takes the tap, as its panel would in Unity.
+                    var top = Player.Objects.Select(g => g.GetComponent<SimpleGUI>()).FirstOrDefault(x => x != null)?.PeekScreen();
+                    UnityEngine.EventSystems.EventSystem.PointerOverUI = top != null && top.GetName() != "Screen.HUD";
                     Frames(1);
+                    UnityEngine.EventSystems.EventSystem.PointerOverUI = false;
                     return "";
                 case "key":
                     Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true));
@@ -77,9 +81,13 @@ namespace Host
             for (int i = 0; i < count; i++) Player.Frame(FrameTime);
         }
 
+        // The first active object of that name, or with `name#N` the Nth (from 1).
         public static GameObject Find(string name)
         {
-            return Player.Objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+            int hash = name.LastIndexOf('#'), n;
+            if (hash > 0 && int.TryParse(name.Substring(hash + 1), out n)) name = name.Substring(0, hash);
+            else n = 1;
+            return Player.Objects.Where(g => g.name == name && g.activeInHierarchy).Skip(n - 1).FirstOrDefault();
         }
 
         // What a UI button's OnClick does: a public method of a component of the named active object.

@@ -52,6 +52,8 @@ namespace Host
             cells.CellPrefab = Build.Prefab(cell.gameObject);
             cells.Rows = 2;
             cells.Columns = 2;
+            // Saved in the scene with its cells as built for Rows x Columns.
+            cells.RegenerateGrid();
             var layout = Build.Add<ControlLayoutManager>("ControlLayoutManager", editor);
             layout.Grid = cells;
             layout.RowController = Counter("RowCounter", editor, cells.Rows);

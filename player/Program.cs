@@ -19,7 +19,7 @@ namespace Host
                 else scene = args[i];
             }
             int index = Scenes.Index(scene);
-            if (index < 0 || Scenes.Builders[index] == null)
+            if (index < 0)
             {
                 Console.Error.WriteLine("no scene " + scene);
                 return 1;

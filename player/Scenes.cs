@@ -13,14 +13,13 @@ namespace Host
     {
         public static readonly string[] Names = { "loader", "game", "preview", "parsers" };
 
-        // By build index; 2 (preview: LevelPreviewCreator) and 3 (parsers: TestParserMath, TestParserTags)
-        // get their builders here with their issue.
+        // By build index.
         public static readonly Action[] Builders = { Loader, Game, ToolScenes.Preview, ToolScenes.Parsers };
 
         public static void Register()
         {
             for (int i = 0; i < Builders.Length; i++)
-                if (Builders[i] != null) SceneManager.RegisterScene(i, Builders[i]);
+                SceneManager.RegisterScene(i, Builders[i]);
         }
 
         // A build index from a name or a number; -1 when there is none.
@@ -50,7 +49,7 @@ namespace Host
             var gui = guiGo.AddComponent<SimpleGUI>();
             guiGo.AddComponent<FooterNavigationList>();
             var g = guiGo.transform;
-            Build.Text("Title", Build.Screen<ScreenWelcome>("Screen.Welcome", g).transform, "Dream Walker");
+            Build.Text("Title", Build.Screen<ScreenWelcome>("Screen.Welcome", g).transform, "Tile walker");
             ChapterSelect(g, chapters);
             Build.Text("Title", Build.Screen<ScreenSettings>("Screen.Settings", g).transform, "Settings");
             Build.Text("Message", Build.Screen<ScreenComingSoon>("Screen.ComingSoon", g).transform, "Coming soon");

@@ -70,19 +70,10 @@ public class CubeRotationController : MonoBehaviour, GameLib.GestureDetector.ILi
 
         if (isComplete)
         {
-            // Snaps to a 90 degree step, scaled by ratio. This path does not change _currentIndex
-            // or raise OnBeginRotation or OnFinishRotation.
-            Vector3 desiredDir = new Vector3(_initialAngles.x, _initialAngles.y - 90f * directionNormalized.x * ratio, _initialAngles.z);
-            desiredDir.x = desiredDir.z = 0f;
-
-            transform.DOLocalRotate(desiredDir, 0.5f)
-                .OnComplete(() =>
-                {
-                    _isTweening = false;
-                });
-
-            _isRotationComplete = true;
-            _isTweening = true;
+            // Turns from where the swipe started as the matching arrow button does.
+            transform.localEulerAngles = _initialAngles;
+            if (directionNormalized.x > 0f) RotateRightAuto();
+            else if (directionNormalized.x < 0f) RotateLeftAuto();
         }
     }
 

@@ -69,6 +69,11 @@ namespace Game.Tests
             }
             Run("click SwitchButtonTimeScaler SwitchLeft");
             Assert.Contains("text TimeScaleValue: \"x0.5\"\ntext TimeScaleProgress: \"□■□□\"", Look().Replace("\r", ""));
+            Assert.Equal(0.5f, Time.timeScale);
+            Run("click SwitchButtonTimeScaler SwitchRight");
+            Run("click SwitchButtonTimeScaler SwitchRight");
+            Assert.Contains("text TimeScaleValue: \"x2\"", Look());
+            Assert.Equal(2f, Time.timeScale);
 
             Debug.Log("one");
             Debug.Log("two");
@@ -98,9 +103,17 @@ namespace Game.Tests
             Run("wait 1");
             Assert.NotSame(game, GameProcessor.Instance);
             Assert.Contains("state: StateGameplay", Look());
+            Run("click Screen.HUD OnPauseButtonTap");
+            Run("wait 0.5");
+            Assert.Equal(0f, Time.timeScale);
+            Run("click Screen.Pause OnResumeButtonClick");
             Run("click SimpleGUI PushScreen Screen.DevHUD");
+            Run("wait 0.5");
+            Assert.Equal(2f, Time.timeScale);
             Run("click ButtonWinLevel OnButtonClick");
+            Run("wait 0.5");
             Assert.Contains("> Screen.DevHUD > Screen.Won", Look());
+            Assert.Equal(0f, Time.timeScale);
         }
 
         [Fact]
@@ -109,6 +122,10 @@ namespace Game.Tests
             Start(1);
             DevHUD();
             Run("click Footer OnButtonNavigateRightClick");
+            Assert.Equal(4, Look().Split('\n').Count(l => l.StartsWith("image Cell(Clone)")));
+            Run("click LayoutPanel OnClick Cell(Clone)#3");
+            Assert.True(Commands.Find("Cell(Clone)#3").GetComponent<GridCell>().Selection.activeSelf);
+            Assert.False(Commands.Find("Cell(Clone)#1").GetComponent<GridCell>().Selection.activeSelf);
             Run("click RowCounter OnRightClick");
             Run("click ColumnCounter OnRightClick");
             var look = Look();

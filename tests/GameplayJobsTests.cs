@@ -186,10 +186,18 @@ namespace Game.Tests
             Commands.Run("wait 2");
             Commands.Run("click Screen.HUD OnPauseButtonTap");
             var at = At;
+            var state = Hero.GetCurrentState();
+            var steps = Session.HeroStepCountMade;
+            var facing = Hero.HeroModel.transform.forward;
+            // The pause screen takes the tap.
+            Commands.Run("tap");
             Commands.Run("wait 1");
             Assert.Contains("screens: Screen.HUD > Screen.Pause", Look());
             Assert.Equal(0f, Time.timeScale);
             Assert.Equal(at, At);
+            Assert.Equal(state, Hero.GetCurrentState());
+            Assert.Equal(steps, Session.HeroStepCountMade);
+            Assert.Equal(facing, Hero.HeroModel.transform.forward);
             Commands.Run("click Screen.Pause OnSoundButtonClick");
             Commands.Run("click Screen.Pause OnMusicButtonClick");
             Assert.Contains("text Off: \"Sound off\"", Look());
@@ -198,6 +206,7 @@ namespace Game.Tests
             Commands.Run("wait 0.5");
             Assert.Equal(1f, Time.timeScale);
             Assert.NotEqual(at, At);
+            Assert.Equal(state, Hero.GetCurrentState());
 
             Commands.Run("click Screen.HUD OnPauseButtonTap");
             Commands.Run("click Screen.Pause OnRestartButtonClick");

@@ -61,8 +61,10 @@ namespace Game.Tests
             Commands.Run("release");
             Commands.Run("wait 1");
             Assert.Equal(270f, cube.localEulerAngles.y, 1);
+            Assert.Contains("text LabelChapter: \"Chapter 2\"", Look());
 
-            Commands.Run("click Screen.ChapterSelect OnChapterButtonClick 1");
+            Commands.Run("press PlayButton");
+            Commands.Run("release");
             Assert.Contains("screens: Screen.ChapterSelect > Screen.ComingSoon", Look());
             Commands.Run("click Screen.ComingSoon OnOKButtonClick");
             Commands.Run("click Screen.ChapterSelect OnSettingsButtonClicked");
@@ -71,6 +73,11 @@ namespace Game.Tests
             Commands.Run("click Screen.ChapterSelect OnFeedbackButtonClicked");
             Assert.StartsWith("mailto:", Application.OpenedURL);
 
+            Commands.Run("press Cube");
+            Commands.Run("drag -300 0");
+            Commands.Run("release");
+            Commands.Run("wait 1");
+            Assert.Contains("text LabelChapter: \"Chapter 1\"", Look());
             var expected = Commands.Find("Screen.ChapterSelect").GetComponent<LevelConfigContainer>()
                 .GetLevel(0, ScreenChapterSelect._usrStats.ChapterLevelIndex.Y);
             Commands.Run("press PlayButton");

@@ -1,3 +1,5 @@
+using UnityEngine;
+
 namespace GameGUI.Dev {
 	public class SwitchButtonTimeScaler : SwitchButtonBase {
 		public float[] TimeScales;
@@ -16,6 +18,7 @@ namespace GameGUI.Dev {
 
 		void Update()
 		{
+			if (Time.timeScale != 0f) Time.timeScale = TimeScales[_index];
 		}
 	}
 }
