@@ -16,7 +16,6 @@ namespace UnityEngine.UI
 
     public class Image : Graphic
     {
-        [field: SerializeField] public Sprite sprite { get; set; }
         [field: SerializeField] public float fillAmount { get; set; } = 1;
     }
 
@@ -71,8 +70,6 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData
     {
-        public PointerEventData(EventSystem eventSystem) { }
-        public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
         public Vector2 scrollDelta { get; set; }
     }

@@ -14,7 +14,7 @@ namespace UnityEngine
             public float delay;
         }
 
-        [SerializeField] List<StateEvent> m_Events = new List<StateEvent>();
+        [SerializeField] List<StateEvent> events = new List<StateEvent>();
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         readonly List<KeyValuePair<string, float>> pending = new List<KeyValuePair<string, float>>();
@@ -27,15 +27,13 @@ namespace UnityEngine
         // stand-in API: when `parameter` is set true or triggered while in `state`, `function` is sent
         // to this GameObject `delay` seconds (scaled, times speed) later.
         public void AddEvent(string state, string parameter, float delay, string function) =>
-            m_Events.Add(new StateEvent { state = state, parameter = parameter, delay = delay, function = function });
+            events.Add(new StateEvent { state = state, parameter = parameter, delay = delay, function = function });
 
         public void SetBool(string name, bool value)
         {
             bools[name] = value;
             if (value) Raise(name);
         }
-
-        public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
 
         public void SetTrigger(string name)
         {
@@ -46,12 +44,11 @@ namespace UnityEngine
 
         public void ResetTrigger(string name) => bools[name] = false;
         public void SetFloat(string name, float value) => floats[name] = value;
-        public float GetFloat(string name) => floats.TryGetValue(name, out var v) ? v : 0;
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) => CurrentState = stateName;
 
         void Raise(string parameter)
         {
-            foreach (var e in m_Events)
+            foreach (var e in events)
                 if (e.state == CurrentState && e.parameter == parameter)
                     pending.Add(new KeyValuePair<string, float>(e.function, e.delay));
         }

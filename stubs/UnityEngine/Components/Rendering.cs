@@ -6,16 +6,16 @@ namespace UnityEngine
 {
     public class Mesh : Object
     {
-        Vector3[] m_Vertices = new Vector3[0];
+        Vector3[] points = new Vector3[0];
         // Like Unity, a copy goes in and out.
-        public Vector3[] vertices { get => (Vector3[])m_Vertices.Clone(); set => m_Vertices = (Vector3[])value.Clone(); }
+        public Vector3[] vertices { get => (Vector3[])points.Clone(); set => points = (Vector3[])value.Clone(); }
     }
 
     public class MeshFilter : Component
     {
-        [SerializeField] Mesh m_Mesh;
+        [SerializeField] Mesh shared;
         Mesh instance;
-        public Mesh sharedMesh { get => m_Mesh; set { m_Mesh = value; instance = null; } }
+        public Mesh sharedMesh { get => shared; set { shared = value; instance = null; } }
 
         // This filter's own copy of the shared mesh, made on first get (a new empty mesh when none).
         public Mesh mesh
@@ -23,10 +23,10 @@ namespace UnityEngine
             get
             {
                 if (instance == null)
-                    m_Mesh = instance = m_Mesh == null ? new Mesh() : new Mesh { name = m_Mesh.name + " Instance", vertices = m_Mesh.vertices };
+                    shared = instance = shared == null ? new Mesh() : new Mesh { name = shared.name + " Instance", vertices = shared.vertices };
                 return instance;
             }
-            set => m_Mesh = instance = value;
+            set => shared = instance = value;
         }
     }
 
@@ -60,36 +60,31 @@ namespace UnityEngine
     {
         internal readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
         public void SetColor(string name, Color value) => colors[name] = value;
-        public Color GetColor(string name) => colors.TryGetValue(name, out var c) ? c : default;
     }
 
     public class Renderer : Component
     {
         [field: SerializeField] public bool enabled { get; set; } = true;
-        [SerializeField] Material m_Material;
+        [SerializeField] Material shared;
         Material instance;
         readonly MaterialPropertyBlock block = new MaterialPropertyBlock();
-
-        public Material sharedMaterial { get => m_Material; set { m_Material = value; instance = null; } }
 
         // This renderer's own copy of the shared material, made on first get.
         public Material material
         {
             get
             {
-                if (instance == null && m_Material != null)
-                    m_Material = instance = new Material(m_Material) { name = m_Material.name + " (Instance)" };
+                if (instance == null && shared != null)
+                    shared = instance = new Material(shared) { name = shared.name + " (Instance)" };
                 return instance;
             }
-            set => m_Material = instance = value;
+            set => shared = instance = value;
         }
 
-        public void SetPropertyBlock(MaterialPropertyBlock properties) => Copy(properties, block);
-        public void GetPropertyBlock(MaterialPropertyBlock dest) => Copy(block, dest);
-        static void Copy(MaterialPropertyBlock from, MaterialPropertyBlock to)
+        public void SetPropertyBlock(MaterialPropertyBlock properties)
         {
-            to.colors.Clear();
-            foreach (var p in from.colors) to.colors[p.Key] = p.Value;
+            block.colors.Clear();
+            foreach (var p in properties.colors) block.colors[p.Key] = p.Value;
         }
     }
 
@@ -116,7 +111,7 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        [SerializeField] float m_Rate = 10;
+        [SerializeField] float rate = 10;
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
@@ -127,7 +122,7 @@ namespace UnityEngine
         {
             readonly ParticleSystem system;
             internal EmissionModule(ParticleSystem system) { this.system = system; }
-            public MinMaxCurve rateOverTime { get => system.m_Rate; set => system.m_Rate = value.constant; }
+            public MinMaxCurve rateOverTime { get => system.rate; set => system.rate = value.constant; }
         }
 
         public struct MinMaxCurve

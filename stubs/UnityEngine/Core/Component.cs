@@ -8,17 +8,13 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
-        public bool CompareTag(string t) { return gameObject.CompareTag(t); }
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
         public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>(bool includeInactive = false) { return gameObject.GetComponentInParent<T>(includeInactive); }
         public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
     }
 
     public class Behaviour : Component
@@ -43,7 +39,7 @@ namespace UnityEngine
         {
             if (!gameObject.Live)
             {
-                Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
+                Debug.LogError("StartCoroutine on " + name + ": the object is not active, so the coroutine is not run");
                 return null;
             }
             return Coroutine.Start(this, routine);
@@ -51,25 +47,15 @@ namespace UnityEngine
 
         public void StopCoroutine(Coroutine routine) { routine?.Stop(); }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (var c in Player.coroutines.ToArray()) if (c.owner == this && c.routine == routine) c.Stop();
-        }
-
         public void StopAllCoroutines()
         {
             foreach (var c in Player.coroutines.ToArray()) if (c.owner == this) c.Stop();
         }
 
-        public void Invoke(string methodName, float time) { Player.invokes.Add(new Player.Invocation { owner = this, method = methodName, due = Time.t + time, rate = -1 }); }
-
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
             Player.invokes.Add(new Player.Invocation { owner = this, method = methodName, due = Time.t + time, rate = repeatRate });
         }
-
-        public void CancelInvoke() { Player.CancelInvokes(this, null); }
-        public void CancelInvoke(string methodName) { Player.CancelInvokes(this, methodName); }
     }
 
     public class ScriptableObject : Object

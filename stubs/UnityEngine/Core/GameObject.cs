@@ -13,15 +13,8 @@ namespace UnityEngine
 
         public Transform transform { get; private set; }
         public string tag { get; set; } = "Untagged";
-        public int layer { get; set; }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
-
-        public GameObject(string name, params Type[] components) : this(name, components.Contains(typeof(RectTransform)))
-        {
-            foreach (var t in components) AddComponent(t);
-        }
 
         internal GameObject(string name, bool rect)
         {
@@ -70,8 +63,6 @@ namespace UnityEngine
             Player.LiveChanged(this, was);
         }
 
-        public bool CompareTag(string t) { return tag == t; }
-
         internal void Attach(Component c)
         {
             c.gameObject = this;
@@ -89,7 +80,7 @@ namespace UnityEngine
                 return transform;
             }
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                if (GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
+                if (GetComponent(r.type) == null) AddComponent(r.type);
             var c = (Component)Serializer.New(type);
             Attach(c);
             Serializer.ApplyDefaults(c);
@@ -155,7 +146,7 @@ namespace UnityEngine
                 received = true;
                 Messages.Call(c, m, m.GetParameters().Length == 1 ? new[] { value } : null);
             }
-            if (!received && requireReceiver) Debug.LogError("SendMessage " + name + " has no receiver!");
+            if (!received && requireReceiver) Debug.LogError("SendMessage: nothing on " + this.name + " has a method " + name);
         }
     }
 

@@ -1,4 +1,5 @@
 // Stand-in for UnityEngine.Time, Input (with stand-in setters for the host), KeyCode, Touch, Screen.
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -36,12 +37,12 @@ namespace UnityEngine
     public static class Input
     {
         static readonly HashSet<KeyCode> down = new HashSet<KeyCode>(), held = new HashSet<KeyCode>(), once = new HashSet<KeyCode>();
-        static readonly List<Touch> touches = new List<Touch>();
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
         public static Vector3 mousePosition { get; private set; }
-        public static int touchCount { get { return touches.Count; } }
-        public static Touch GetTouch(int index) { return touches[index]; }
+        // The host has no touch screen: there are no touches.
+        public static int touchCount { get { return 0; } }
+        public static Touch GetTouch(int index) { throw new ArgumentOutOfRangeException(nameof(index)); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
         public static bool GetMouseButton(int button) { return held.Contains(KeyCode.Mouse0 + button); }
@@ -62,7 +63,7 @@ namespace UnityEngine
         public static void HoldKey(KeyCode key) { if (held.Add(key)) down.Add(key); }
         // stand-in API: no longer held from the next frame on.
         public static void ReleaseKey(KeyCode key) { held.Remove(key); }
-        // stand-in API: mouse buttons (0 left, 1 right, 2 middle).
+        // stand-in API: mouse buttons (0 left, 1 right).
         public static void PressMouseButton(int button) { PressKey(KeyCode.Mouse0 + button); }
         public static void HoldMouseButton(int button) { HoldKey(KeyCode.Mouse0 + button); }
         public static void ReleaseMouseButton(int button) { ReleaseKey(KeyCode.Mouse0 + button); }
@@ -70,13 +71,10 @@ namespace UnityEngine
         public static void MovePointer(Vector3 position) { mousePosition = position; }
         // stand-in API: an axis value ("Horizontal", "Vertical") until changed.
         public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
-        // stand-in API: a touch seen in the next frame only.
-        public static void AddTouch(Touch touch) { touches.Add(touch); }
 
         internal static void EndFrame()
         {
             down.Clear();
-            touches.Clear();
             foreach (var k in once) held.Remove(k);
             once.Clear();
         }
@@ -90,24 +88,21 @@ namespace UnityEngine
         }
     }
 
+    // The keys the game reads (the default axes included); Mouse0 + n is mouse button n.
     public enum KeyCode
     {
-        None, Backspace, Tab, Return, Escape, Space, Delete,
-        Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+        Space, A, D, S, W,
         UpArrow, DownArrow, RightArrow, LeftArrow,
-        RightShift, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt,
-        Mouse0, Mouse1, Mouse2, Mouse3, Mouse4, Mouse5, Mouse6
+        LeftShift,
+        Mouse0, Mouse1
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began }
 
     public struct Touch
     {
-        public int fingerId { get; set; }
-        public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public TouchPhase phase { get; set; }
+        public int fingerId { get; }
+        public TouchPhase phase { get; }
     }
 
     public static class Screen

@@ -17,7 +17,6 @@ namespace UnityEngine
             set { if (this is Component c) c.gameObject.name = value; else objName = value; }
         }
 
-        public int GetInstanceID() { return id; }
         public override int GetHashCode() { return id; }
         public override bool Equals(object other) { return (other == null || other is Object) && this == (Object)other; }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
@@ -41,12 +40,6 @@ namespace UnityEngine
 
         public static void DestroyImmediate(Object obj) { Player.DestroyNow(obj); }
 
-        // The first one on an active scene object, enabled or not.
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            return Player.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.comps).OfType<T>().FirstOrDefault();
-        }
-
         public static Object Instantiate(Object original) { return Clone(original, null, 0, default, default); }
         public static Object Instantiate(Object original, Transform parent) { return Clone(original, parent, 1, default, default); }
         public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return Clone(original, parent, instantiateInWorldSpace ? 0 : 1, default, default); }
@@ -54,9 +47,7 @@ namespace UnityEngine
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Clone(original, parent, 2, position, rotation); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Instantiate((Object)original, parent, worldPositionStays); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Instantiate((Object)original, position, rotation, parent); }
 
         // place: 0 = keep the original's world pose, 1 = its local pose under `parent`, 2 = the given world pose.
         static Object Clone(Object original, Transform parent, int place, Vector3 pos, Quaternion rot)
@@ -92,7 +83,6 @@ namespace UnityEngine
         {
             var go = new GameObject(src.name, src.transform is RectTransform);
             go.tag = src.tag;
-            go.layer = src.layer;
             go.activeSelf = src.activeSelf;
             map[src] = go;
             map[src.transform] = go.transform;

@@ -57,7 +57,7 @@ namespace UnityEngine
                 if (i.owner == null) { i.cancelled = true; continue; }
                 if (i.rate > 0f) i.due += i.rate; else i.cancelled = true;
                 var m = Messages.Find(i.owner.GetType(), i.method, 0);
-                if (m == null) Debug.LogError("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.method + " couldn't be called.");
+                if (m == null) Debug.LogError("InvokeRepeating: " + i.owner.GetType().Name + " has no method " + i.method + " without parameters");
                 else Messages.Call(i.owner, m, null);
             }
             invokes.RemoveAll(i => i.cancelled);
@@ -106,12 +106,6 @@ namespace UnityEngine
                 pending.Clear();
                 foreach (var o in a) DestroyNow(o);
             }
-        }
-
-        internal static void CancelInvokes(MonoBehaviour owner, string method)
-        {
-            foreach (var i in invokes) if (i.owner == owner && (method == null || i.method == method)) i.cancelled = true;
-            invokes.RemoveAll(i => i.cancelled);
         }
 
         // A GameObject's liveness may have changed (SetActive, a new parent): run Awake/OnEnable or OnDisable.
@@ -165,7 +159,7 @@ namespace UnityEngine
                 g.transform.parentT?.children.Remove(g.transform);
                 g.transform.parentT = null;
             }
-            else if (o is Transform) Debug.LogError("Can't destroy Transform component of '" + o.name + "'.");
+            else if (o is Transform) Debug.LogError("Destroy on the Transform of " + o.name + ": a Transform goes only with its GameObject");
             else if (o is Component c)
             {
                 if (c is Behaviour b && b.onEnabled) { b.onEnabled = false; Send(b, "OnDisable"); }

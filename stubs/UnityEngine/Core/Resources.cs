@@ -9,7 +9,6 @@ namespace UnityEngine
 {
     public class TextAsset : Object
     {
-        public TextAsset() : this("") { }
         public TextAsset(string text) { this.text = text; }
         public string text { get; private set; }
     }
@@ -38,8 +37,6 @@ namespace UnityEngine
             }
             return null;
         }
-
-        public static T Load<T>(string path) where T : Object { return Load(path) as T; }
 
         // Every asset in the folder and its subfolders, by path.
         public static Object[] LoadAll(string path)
