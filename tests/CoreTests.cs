@@ -84,13 +84,11 @@ namespace Game.Tests
             EventAggregator.Subscribe(handler);
             EventAggregator.Publish(new SubMessage());
             Assert.Equal(1, handler.Count);
-            Assert.True(EventAggregator.HandlerExistsFor(typeof(SubMessage)));
 
             Object.Destroy(go);
             Player.Frame(0.1f);
             EventAggregator.Publish(new Message());
             Assert.Equal(1, handler.Count);
-            Assert.False(EventAggregator.HandlerExistsFor(typeof(Message)));
         }
     }
 }

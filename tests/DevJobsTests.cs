@@ -121,6 +121,7 @@ namespace Game.Tests
 
             Run("click LayoutSaveLoad Save");
             Run("click RowCounter OnLeftClick");
+            var logView = GameGUI.Dev.ScreenDevHUD.Instance.GetComponentsInChildren<GameGUI.Dev.ScreenLog>(true).Single();
             Run("click LayoutSaveLoad Load");
             look = Look();
             Assert.Equal(9, look.Split('\n').Count(l => l.StartsWith("image Cell(Clone)")));
@@ -131,6 +132,25 @@ namespace Game.Tests
             Assert.Contains("text ButtonLevelRestart(Clone): \"Restart level\"", look);
             Assert.DoesNotContain("ToggleMulti", look);
             Assert.Equal(8, Commands.Find("ControlsGrid").GetComponentsInChildren<SlotPlaceholder>().Length);
+            // The log view the loaded layout replaced has stopped counting (its Deinit ran).
+            Debug.Log("after the log view went");
+            Assert.DoesNotContain("after the log view went", logView.Text.text);
+
+            // A grid that is not square (3 columns, 2 rows): ButtonWinLevel saved at column 2 of row 1 loads there, in the editor and the HUD.
+            Run("click SimpleGUI PushScreen Screen.DevLayoutManager");
+            Run("click RowCounter OnLeftClick");
+            Run("click RowCounter OnRightClick");
+            var panel = LayoutPanel.Instance;
+            panel.OnClick(panel.Grid.Cells[5].GetComponent<GridCell>());
+            panel.OnControlItemChoose("ButtonWinLevel");
+            Run("click LayoutSaveLoad Save");
+            Run("click RowCounter OnRightClick");
+            Run("click LayoutSaveLoad Load");
+            Assert.Equal(6, panel.Grid.Cells.Count);
+            Assert.Equal(new GameLib.Vector2i(2, 1), panel.Grid.Cells.Single(c => c.GetComponent<GridCell>().ControlName == "ButtonWinLevel").GetComponent<GridCell>().GetPosition());
+            var rows = GameGUI.Dev.ScreenDevHUD.Instance.ControlsGrid.VerticalLayoutGroupRoot;
+            Assert.Equal(new[] { 3, 3 }, rows.Cast<Transform>().Select(r => r.childCount));
+            Assert.Equal("ButtonWinLevel(Clone)", rows.GetChild(1).GetChild(2).name);
         }
 
         [Fact]

@@ -109,6 +109,11 @@ namespace Game.Tests
             var teleporter = root.GetComponentInChildren<Teleporter>(true);
             var ferry = root.GetComponentInChildren<BlockMoving>(true).transform;
             var pivot = root.Find("Pivot");
+            // The gap begins to fall (or goes) only once the hero steps on tile 9, whose trigger drops it.
+            var nine = blocks.Single(b => b.transform.localPosition == new Vector3(0f, 0f, 9f));
+            bool onNine = false;
+            bool? fellOnNine = null;
+            nine.OnStepped += () => onNine = true;
             bool frozen = false, message = false, turned = false, appeared = false, windUp = false, teleported = false, carried = false;
             Assert.True(Walk(30, () =>
             {
@@ -117,6 +122,7 @@ namespace Game.Tests
                 turned |= Mathf.Abs(Angle(rig.eulerAngles.y - 90f)) < 1f;
                 message |= look.Contains("text MainText: \"Listen to the wind\"" + Environment.NewLine);
                 appeared |= gap.All(b => b != null && b.gameObject.activeSelf && b.HasAppeared);
+                if (fellOnNine == null && gap.Any(b => b == null || b.BlockAnimation.IsFalling())) fellOnNine = onNine;
                 windUp |= wind.isPlaying && wind.volume > 0.99f;
                 teleported |= Hero.CurrentIntersection.Surface == teleporter.Destination;
                 carried |= Hero.HeroModel.transform.parent == ferry && ferry.localPosition.x > 4.9f;
@@ -124,7 +130,8 @@ namespace Game.Tests
             }));
             Assert.True(frozen && turned && message && appeared && windUp && teleported && carried);
             Assert.Equal(0f, Angle(rig.eulerAngles.y), 1);
-            Assert.True(gap.All(b => b == null || b.BlockAnimation.IsFalling()));
+            Assert.Equal(true, fellOnNine);
+            Assert.True(gap.All(b => b == null));
             Assert.False(wind.isPlaying);
             Assert.Equal(270f, pivot.localEulerAngles.y, 1);
             // The variator applied one of its three variants: the lamp shown, the tree hidden or the rock gone.

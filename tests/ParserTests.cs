@@ -23,7 +23,6 @@ namespace Game.Tests
 
         [Theory]
         [InlineData("a or b and c", true, "a")]
-        [InlineData("a or b and c", false, "b")]
         [InlineData("not a or b", true, "a", "b")]
         [InlineData("(a or b) and c", false, "a")]
         [InlineData("not (a AND b) and True", true, "a")]

@@ -14,12 +14,6 @@ namespace Events
     {
         private static readonly List<object> Subscribers = new List<object>();
 
-        public static bool HandlerExistsFor(Type messageType)
-        {
-            Subscribers.RemoveAll(IsDestroyed);
-            return Subscribers.Any(s => HandledTypes(s).Any(t => t.IsAssignableFrom(messageType)));
-        }
-
         public static void Subscribe(object subscriber)
         {
             if (!Subscribers.Any(s => ReferenceEquals(s, subscriber))) Subscribers.Add(subscriber);
