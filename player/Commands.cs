@@ -33,7 +33,7 @@ namespace Host
                     Input.MovePointer(new Vector3(Screen.width / 2f, Screen.height / 2f, 0f));
                     Input.PressMouseButton(0);
                     // A screen other than the HUD on top of the SimpleGUI takes the tap, as its panel would in Unity.
-                    var top = Player.Objects.Select(g => g.GetComponent<SimpleGUI>()).FirstOrDefault(x => x != null)?.PeekScreen();
+                    var top = Gui()?.PeekScreen();
                     UnityEngine.EventSystems.EventSystem.PointerOverUI = top != null && top.GetName() != "Screen.HUD";
                     Frames(1);
                     UnityEngine.EventSystems.EventSystem.PointerOverUI = false;
@@ -90,6 +90,12 @@ namespace Host
             return Player.Objects.Where(g => g.name == name && g.activeInHierarchy).Skip(n - 1).FirstOrDefault();
         }
 
+        // The scene's SimpleGUI, or null.
+        static SimpleGUI Gui()
+        {
+            return Player.Objects.Select(g => g.GetComponent<SimpleGUI>()).FirstOrDefault(x => x != null);
+        }
+
         // What a UI button's OnClick does: a public method of a component of the named active object.
         static string Click(string objectName, string method, string argument)
         {
@@ -135,7 +141,7 @@ namespace Host
             var manager = AppStateManager.Instance;
             var state = manager == null ? null : Field<AppStateManager.IAppState>(manager);
             s.AppendLine("state: " + (state == null ? "none" : state.GetType().Name));
-            var gui = Player.Objects.Select(g => g.GetComponent<SimpleGUI>()).FirstOrDefault(x => x != null);
+            var gui = Gui();
             var stack = gui == null ? null : Field<IEnumerable<GUIScreenBase>>(gui);
             s.AppendLine("screens: " + (stack == null ? "" : string.Join(" > ", stack.Select(x => x.GetName()))));
             foreach (var g in Player.Objects.Where(g => g.activeInHierarchy))
