@@ -83,8 +83,11 @@ public class BlockFallout : MonoBehaviour {
       }
     }     // foreach (var geom in _geoms)
 
-    // Larger triangles are chosen proportionally more often; with no downward triangles the list
-    // is empty.
+    // Larger triangles are chosen proportionally more often; with no downward triangles there is
+    // nothing to pick this frame.
+    if (triangles.Count == 0) {
+      return;
+    }
     var index = _rnd.SpawnEvent(propabs.ToArray());
 
     var tri = triangles[index];

@@ -141,7 +141,8 @@ public class BlockMoving : ObjectMover , IIntentExecutor<IntentStartWaypointMovi
         {
             if (IsReusable)
             {
-                _loopCounter = 0;
+                // The forward modes count the last waypoint again when the next intent starts from it.
+                _loopCounter = BlockMovingMode == CycleMode.YoYo ? 0 : -1;
             }
             return; //Fodler block
         }

@@ -89,8 +89,8 @@ public class HeroStepSpeedProcessor : MonoBehaviour, IHandle<EventHeroOnAttached
     public float GetTimeLinear(float distance = 1f)
     {
         // This is the time to cover distance. Example: DistancePerStep 1, speed 2, distance 1
-        // gives 1 / (2 × 1) = 0.5 s.
-        return this.DistancePerStep / (this.CurrentSpeed * (distance / this.DistancePerStep));
+        // gives 1 / 2 × 1 = 0.5 s.
+        return this.DistancePerStep / this.CurrentSpeed * (distance / this.DistancePerStep);
     }
 
     private void UpdateSpeed()
@@ -102,9 +102,9 @@ public class HeroStepSpeedProcessor : MonoBehaviour, IHandle<EventHeroOnAttached
         }
     
         // Example: StepCount 10 with 5 steps made, moving from multiplier 1 toward 2, gives 1.5 ×
-        // BaseSpeed. A StepCount of 0 divides by zero, and on the last level NextLevel returns the
-        // same level, so the speed stays flat.
-        float k = (float)this.StepOnCurrentLevel / this.GetSpeedDescriptor(this.Level).StepCount;
+        // BaseSpeed. A StepCount of 0 divides by zero. On a level that is never left (StepCount -1),
+        // and on the last level, where NextLevel returns the same level, the speed stays flat.
+        float k = this.GetSpeedDescriptor(this.Level).StepCount == -1 ? 0 : (float)this.StepOnCurrentLevel / this.GetSpeedDescriptor(this.Level).StepCount;
         this.CurrentSpeed = this.GetSpeedDescriptor(this.Level).SpeedMultiplier + 
             (this.Speeds[this.NextLevel(this.Level)].SpeedMultiplier - this.GetSpeedDescriptor(this.Level).SpeedMultiplier) * k;
     

@@ -127,17 +127,17 @@ public class ObjectRotator : ObjectMover, IIntentExecutor<IntentObjectRotate>
 	/// </summary>
 	public Tweener RotateIncX(float angle, float rotTime, Ease easing)
 	{
-		Quaternion toRot = transform.rotation * Quaternion.AngleAxis(angle, Vector3.right);
+		Quaternion toRot = transform.localRotation * Quaternion.AngleAxis(angle, Vector3.right);
 		return transform.DOLocalRotateQuaternion(toRot, rotTime).SetEase(easing).OnComplete(RotationFinishCallback);
 	}
 	public Tweener RotateIncY(float angle, float rotTime, Ease easing)
 	{
-		Quaternion toRot = transform.rotation * Quaternion.AngleAxis(angle, Vector3.up);
+		Quaternion toRot = transform.localRotation * Quaternion.AngleAxis(angle, Vector3.up);
 		return transform.DOLocalRotateQuaternion(toRot, rotTime).SetEase(easing).OnComplete(RotationFinishCallback);
 	}
 	public Tweener RotateIncZ(float angle, float rotTime, Ease easing)
 	{
-		Quaternion toRot = transform.rotation * Quaternion.AngleAxis(angle, Vector3.forward);
+		Quaternion toRot = transform.localRotation * Quaternion.AngleAxis(angle, Vector3.forward);
 		return transform.DOLocalRotateQuaternion(toRot, rotTime).SetEase(easing).OnComplete(RotationFinishCallback);
 	}
 	public Tweener RotateInc(Vector3 angles, float rotTime, Ease easing)

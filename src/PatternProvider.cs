@@ -45,7 +45,7 @@ public class PatternProvider : Singleton<PatternProvider>
 	#region debug features
 
 	private const string PatternFilename = "Patterns\\{0}\\{1}";
-	private const string PatternsDirectory = "Patterns\\{0}";
+	private const string PatternsDirectory = "Patterns/{0}";
 
 	[Header("Debug section")] public GameObject[] TestPatternList;
 
@@ -54,8 +54,8 @@ public class PatternProvider : Singleton<PatternProvider>
 	private int _curTestPatternIndex;
 
 	/// <summary>
-	/// Cache keyed by directory name; a failed JSON load stores null here and later lookups in that
-	/// directory will throw.
+	/// Cache keyed by directory name; a failed JSON load stores an empty list here, so later lookups
+	/// in that directory find no patterns.
 	/// </summary>
 	Dictionary<string, PatternMetaDataList> _dirToMetas = new Dictionary<string, PatternMetaDataList>();
 
@@ -179,7 +179,7 @@ public class PatternProvider : Singleton<PatternProvider>
 			if (list == null)
 			{
 				Debug.LogError("Trying to load pattern meta data from json. There is no json file for:" + dirName);
-				return null;
+				return new PatternMetaDataList {Metas = new List<PatternMetaData>()};
 			}
 
 			if (LogChecker.Normal())

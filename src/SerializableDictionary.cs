@@ -27,9 +27,9 @@ public class SerializableDictionary<Tk, Tv> {
             if (!dictionary.ContainsKey(key)) {
                 Add(key, value);
             } else {
-                // Changing an existing key updates only the cache, not the values list, so the
-                // change is not serialized.
+                // Changing an existing key updates the values list too, so the change is serialized.
                 dictionary[key] = value;
+                values[keys.IndexOf(key)] = value;
             }
         }
     }

@@ -14,7 +14,7 @@ public class TileJitter : MonoBehaviour
 		// Hue is drawn between 0.5 and 1; value above 1 can brighten the colour beyond the base.
 		var color = Color.HSVToRGB(UnityEngine.Random.Range(1f, 0.5f), UnityEngine.Random.Range(0f, 0.2f), UnityEngine.Random.Range(0.65f, 1.3f));
 		var renderer = GetComponent<MeshRenderer>();
-		if (GetComponent<Renderer>() != null)
+		if (renderer != null)
 		{
 			var block = new MaterialPropertyBlock();
 			// A property block varies the colour per tile without creating new material instances.

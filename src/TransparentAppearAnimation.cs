@@ -47,8 +47,8 @@ public class TransparentAppearAnimation : AppearAnimation
         appearingAnimation.AppendInterval(startDelay);
         for (int i = 0; i < renderers.Count; i++)
         {
-            // Join puts all colour tweens in parallel, and the callback runs after them.
-            appearingAnimation.Join(renderers[i].material.DOColor(originalColors[i], duration).SetEase(Conf.BlockAppearingEase));
+            // Insert puts all colour tweens in parallel after the start delay, and the callback runs after them.
+            appearingAnimation.Insert(startDelay, renderers[i].material.DOColor(originalColors[i], duration).SetEase(Conf.BlockAppearingEase));
         }
         appearingAnimation.AppendCallback(()=> finishedAppearing());
     }

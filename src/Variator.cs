@@ -48,7 +48,8 @@ public class Variator : MonoBehaviour
 	    // matching child can never be picked.
 	    var variantItems = PrepareVariantItems(options);
 
-	    for (int i = 0; i < _chooseVariants; i++)
+	    // Each pick removes its group, so no more groups are picked than there are.
+	    for (int i = 0; i < _chooseVariants && variantItems.Count > 0; i++)
 	    {
 		    ApplyVarProb(variantItems, ref rnd, options);
 	    }

@@ -179,6 +179,8 @@ namespace Game.Tests
             var files = Directory.GetFiles(data, "*.json");
             Assert.Equal(15, files.Length);
             Assert.Contains("\"Metas\":[{\"Name\":", File.ReadAllText(Path.Combine(data, "Start.json")));
+            // Resources paths take '/' only.
+            Assert.Contains("\"Dir\":\"Patterns/Start\"", File.ReadAllText(Path.Combine(data, "Start.json")));
 
             var json = Directory.CreateDirectory(Path.Combine(data, "Resources", "PatJson")).FullName;
             foreach (var f in files) File.Move(f, Path.Combine(json, Path.GetFileName(f)));
@@ -186,6 +188,8 @@ namespace Game.Tests
             DevHUD();
             Run("click ToggleJsonOptimization set_isOn true");
             Run("click PatternProviderOptions OnToggleJsonOptimization");
+            // A directory with no baked file has no patterns, now and at the next lookup.
+            Assert.Empty(PatternProvider.Instance.GetFiltered("Unbaked", "").Concat(PatternProvider.Instance.GetFiltered("Unbaked", "")));
             Run("click SimpleGUI PopScreen");
             var log = Logged(Play);
             Assert.Contains("Log: loading patterns from json: Start", log);

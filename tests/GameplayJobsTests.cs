@@ -299,6 +299,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TransparentAppearStartsAfterItsDelay()
+        {
+            Play();
+            var root = Patterns.Pattern("Glass", "");
+            Build.Set(root.GetComponent<Pattern>(), "appearType", AppearAnimation.AppearType.Transparent);
+            var block = Patterns.Block(root, Vector3.zero);
+            var tile = block.TileModel.GetComponent<MeshRenderer>();
+            block.GetComponentInChildren<Geometry>(true).GetComponent<MeshRenderer>().sharedMaterial = tile.sharedMaterial;
+            Build.Wake();
+            block.Init();
+            block.InitAppear();
+            block.StartAppear(1f, 0.5f, 0f);
+            Commands.Run("wait 0.9");
+            Assert.Equal(0f, tile.material.color.a);
+            Commands.Run("wait 0.9");
+            Assert.Equal(1f, tile.material.color.a);
+            Assert.True(block.HasAppeared);
+        }
+
+        [Fact]
         public void SpeedRampsOverEachLevelsStepsThenMovesUp()
         {
             Player.Clear();
@@ -314,6 +334,12 @@ namespace Game.Tests
             Assert.Equal(1, speed.Level);
             Assert.Equal(3f, seen[12], 3);
             Assert.Equal(1f / 3f, speed.GetTimeLinear(), 3);
+
+            // A level that is never left, below the last one, keeps its own speed.
+            speed.Speeds[0].StepCount = -1;
+            speed.SwitchToLevel(0);
+            for (int i = 0; i < 3; i++) speed.Handle(new Events.Gameplay.EventHeroOnAttachedSurface());
+            Assert.Equal(2f, speed.CurrentSpeed, 3);
         }
 
     }

@@ -16,11 +16,12 @@ namespace Game.Tests
     {
         static HeroControllerStepper Hero => GameProcessor.Instance?.HeroController as HeroControllerStepper;
 
-        // Starts level `level` (0-based) of chapter 1 from the chapter select.
-        static void Play(int level)
+        // Starts level `level` (0-based) of chapter 1 from the chapter select; `edit` may change the scene's pattern prefabs first.
+        static void Play(int level, Action edit = null)
         {
             Player.Clear();
             Program.Start(1, Path.Combine(Path.GetTempPath(), "mechanics-jobs-" + Guid.NewGuid().ToString("N")));
+            edit?.Invoke();
             Commands.Run("wait 2.1");
             ScreenChapterSelect._usrStats.ChapterLevelIndex.Y = level;
             Commands.Run("press PlayButton");
@@ -140,6 +141,37 @@ namespace Game.Tests
             // The variator applied one of its three variants: the lamp shown, the tree hidden or the rock gone.
             var decor = root.GetComponentsInChildren<Transform>(true).Select(t => t.gameObject).ToList();
             Assert.Equal(1, decor.Count(g => g.name == "Lamp" && g.activeSelf || g.name == "Tree" && !g.activeSelf) + (decor.Any(g => g.name == "Rock") ? 0 : 1));
+        }
+
+        public class CountingIntent : IntentBase
+        {
+            public int Count;
+            public override void Apply() { Count++; }
+        }
+
+        // The same pattern appearing whole and in place, beside a block hidden until an intent shows it, with a variator asked for
+        // more variants than it has.
+        [Fact]
+        public void Job8_SolidPatternBesideAHiddenBlockWithAVariatorAskedForMoreThanItHas()
+        {
+            Play(1, () =>
+            {
+                var prefab = (GameObject)Resources.Load("Patterns/Patterns01/Mechanics");
+                prefab.AddComponent<PatternSolidAppear>();
+                Build.Set(prefab.GetComponent<Pattern>(), "appearType", AppearAnimation.AppearType.Scaling);
+                Build.Set(Patterns.Block(prefab, new Vector3(-1f, 0f, 0f)), "appearAtStart", false);
+                var first = prefab.GetComponentInChildren<Block>().gameObject;
+                Patterns.Trigger<TriggerBlockAppeared>(first, 0, first.AddComponent<CountingIntent>());
+                prefab.GetComponent<Variator>().ChooseVariants = new GameLib.Random.Range(4, 4);
+            });
+            Pattern mechanics = null;
+            Assert.True(Walk(30, () => (mechanics = GameProcessor.Instance.LevelGen.GetComponentsInChildren<Pattern>().FirstOrDefault(p => p.name.StartsWith("Mechanics:"))) != null && mechanics.IsFullAppeared));
+            Commands.Run("wait 1");
+            // Each block appeared once.
+            Assert.Equal(1, mechanics.GetComponentInChildren<CountingIntent>().Count);
+            // Every variant group is applied once: the lamp shown, the tree hidden, the rock gone.
+            var decor = mechanics.GetComponentsInChildren<Transform>(true).Select(t => t.gameObject).ToList();
+            Assert.True(decor.Single(g => g.name == "Lamp").activeSelf && !decor.Single(g => g.name == "Tree").activeSelf && !decor.Any(g => g.name == "Rock"));
         }
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using GameGUI;
 using GameGUI.Game;
 using UnityEngine;
@@ -152,6 +153,51 @@ namespace Game.Tests
             intent.DestinationObjects = new[] { target, other };
             intent.Apply();
             Assert.Equal(new[] { "target:hi" }, Calls);
+        }
+
+        [Fact]
+        public void AxisRotationTurnsAboutTheObjectsOwnAxisUnderARotatedParent()
+        {
+            Reset();
+            var bridge = new GameObject("Bridge");
+            bridge.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
+            var pivot = Child<ObjectRotator>(bridge, "Pivot");
+            pivot.transform.localRotation = Quaternion.identity;
+            var turn = new GameObject("Turn").AddComponent<IntentObjectRotate>();
+            turn.Rotation = IntentObjectRotate.RotationType.AxisIncremental;
+            turn.Angles = new Vector3(0f, 30f, 0f);
+            turn.RotationTime = 0.5f;
+            turn.DestinationObjects = new[] { pivot.gameObject };
+            turn.Apply();
+            Player.Frame(0.6f);
+            Player.Frame(0.6f);
+            Assert.Equal(30f, pivot.transform.localEulerAngles.y, 1);
+        }
+
+        [Fact]
+        public void ReusableMovingBlockRunsItsLoopAgainOnTheNextIntent()
+        {
+            Reset();
+            var moving = new GameObject("Ferry").AddComponent<BlockMoving>();
+            moving.BlockMovingMode = BlockMoving.CycleMode.Shot;
+            moving.LoopLimit = 1;
+            moving.IsReusable = true;
+            moving.WayPoints = new[] { 0f, 3f }.Select(x =>
+            {
+                var wp = new GameObject("WayPoint").AddComponent<WayPoint>();
+                wp.transform.position = new Vector3(x, 0f, 0f);
+                wp.MovRule = new WayPoint.MovingRule { StartDelay = 0f, MovingTime = 1f };
+                return wp;
+            }).ToArray();
+            moving.PutInPosition();
+            for (int run = 0; run < 2; run++)
+            {
+                moving.OnIntent(null);
+                Assert.True(moving.IsMoving());
+                for (int i = 0; i < 4; i++) Player.Frame(0.5f);
+                Assert.False(moving.IsMoving());
+                Assert.Equal(3f, moving.transform.position.x, 3);
+            }
         }
 
         [Fact]

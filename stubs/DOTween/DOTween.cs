@@ -111,7 +111,7 @@ namespace DG.Tweening
             return this;
         }
 
-        Sequence Insert(float at, Tween t)
+        public Sequence Insert(float at, Tween t)
         {
             DOTween.tweens.Remove(t);
             last = at;

@@ -86,7 +86,7 @@ public class LevGeneratorState
 
         //Load pattern 
         if (prefab == null) {
-            prefab = Resources.Load(patMeta.Dir + "\\" + patMeta.Name) as GameObject;
+            prefab = Resources.Load(patMeta.Dir + "/" + patMeta.Name) as GameObject;
         }
         
         // The prefab is deactivated before Instantiate so the copy is inactive and no Awake or

@@ -137,11 +137,12 @@ public class LevelGenerator : MonoBehaviour
 
     #region Appearing stuff
     
-    // Turns pattern to appear
+    // Turns pattern to appear; blocks already active have started appearing before
     private void PatternStartAppear(Transform pattern) {
         Block[] blocks = pattern.GetComponentsInChildren<Block>(true);
         foreach (Block block in blocks) {
-            BlockStartAppear(block.transform);
+            if (!block.gameObject.activeSelf)
+                BlockStartAppear(block.transform);
         }
     }
     

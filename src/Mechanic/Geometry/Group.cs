@@ -18,7 +18,7 @@ namespace Mechanic.Geometry
         /// </summary>
         private void Awake()
         {
-            GroupParent = GetComponentInParent<Group>();
+            GroupParent = transform.parent != null ? transform.parent.GetComponentInParent<Group>() : null;
 
             var groups = new List<Group>(transform.childCount);
             // Only direct children are checked, inactive ones included. A child without a Group

@@ -77,8 +77,7 @@ namespace Mechanic.Geometry
 
         public IEnumerable<Vector3> GetWorldVertexes(int triangle)
         {
-            return _trianglesIndexes.SelectMany(triangleIndex => _trianglesIndexes[triangle].VrxIndxes,
-                                                (triangleIndex, vrxIndx) => _meshFilter.transform.TransformPoint(_meshFilter.mesh.vertices[vrxIndx]));
+            return _trianglesIndexes[triangle].VrxIndxes.Select(vrxIndx => _meshFilter.transform.TransformPoint(_meshFilter.mesh.vertices[vrxIndx]));
         }
 
         /// <summary>
