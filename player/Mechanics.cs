@@ -44,12 +44,6 @@ namespace Host
             env.heroRespawnedCommands = new List<EnvCommand>();
         }
 
-        // The HUD's "+ N" popup fades for two seconds: its Awake reads DisappearTime from the prefab.
-        public static void Popup(HUDTextPopupItem item)
-        {
-            item.DisappearTime = 2f;
-        }
-
         static AudioComponent Sound(string id, Transform parent)
         {
             var a = Build.Audio(id, parent, 20f, true);

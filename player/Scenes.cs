@@ -104,7 +104,6 @@ namespace Host
             var popup = Build.Ui("HUDTextPopupItem", null);
             popup.AddComponent<Text>();
             popup.AddComponent<HUDTextPopupItem>();
-            Mechanics.Popup(popup.GetComponent<HUDTextPopupItem>());
             popups.PrefabHUDTextPopupItem = Build.Prefab(popup);
 
             var score = Build.Ui("ScorePanel", s.transform);

@@ -42,6 +42,8 @@ public class AudioComponent : MonoBehaviour
     private float originalVolume;
     private bool hasPlayed;
     private bool isInit;
+    // True while FadeInRoutine starts playback, so PlayDelayedSound starts no second fade-in.
+    private bool isStartingFadeIn;
 
     public string ID
     {
@@ -126,6 +128,11 @@ public class AudioComponent : MonoBehaviour
         {
             targetSource = secondaryAudioSource;
         }
+        else if (isStartingFadeIn == false)
+        {
+            // A fade-out may have left the main source quiet; a plain play starts at full volume.
+            audioSource.volume = originalVolume;
+        }
 
         if (clips.Length > 0)
         {
@@ -180,7 +187,7 @@ public class AudioComponent : MonoBehaviour
 
         // A fade-in also starts on manual plays when fadeInAtPlayOnAwake is set, so such sounds
         // always fade in.
-        if (fadeInAtPlayOnAwake == true)
+        if (fadeInAtPlayOnAwake == true && isStartingFadeIn == false)
             FadeIn(playDelay);
         hasPlayed = true;
     }
@@ -245,7 +252,9 @@ public class AudioComponent : MonoBehaviour
         {
             // Starts playback only if idle. This goes through PlayDelayedSound, which applies the
             // play-once and secondary-source rules.
+            isStartingFadeIn = true;
             PlayDelayedSound(delay);
+            isStartingFadeIn = false;
         }
 
         yield return new WaitForSeconds(delay);

@@ -67,6 +67,8 @@ public class BeatController : MonoBehaviour
         // teardown.
         mixer.SetFloat("BeatVolume", originalVolume);
         fadeOutDuration = originalDuration;
+        // The static event outlives this object.
+        NSLSongManager.allTrackEvents -= PlayTrack;
 
         if (isFadingOut)
         {

@@ -28,7 +28,9 @@ public class CameraController : Singleton<CameraController>
 
     public void Start()
     {
-        AudioListener = Main.GetComponent<AudioListener>() ?? Main.gameObject.AddComponent<AudioListener>();
+        AudioListener = Main.GetComponent<AudioListener>();
+        if (AudioListener == null)
+            AudioListener = Main.gameObject.AddComponent<AudioListener>();
         fadeImage.color = Color.clear;
         fadeImage.gameObject.SetActive(false);
     }
@@ -58,9 +60,9 @@ public class CameraController : Singleton<CameraController>
     
     public void StopRotation()
     {
-        // Killing the tween skips OnComplete, so any time-scale freeze pushed for it stays in
-        // place.
-        _rotationTweener.Kill();
+        // Killing the tween with complete runs OnComplete, so a time-scale freeze pushed for it is
+        // popped.
+        _rotationTweener.Kill(true);
     }
 
     void RotationFinishCallback(bool IsFreezeGameTime, RotationFinishCallbackDelegate externalCallback)
@@ -108,7 +110,7 @@ public class CameraController : Singleton<CameraController>
         Main.fieldOfView = Zoom;
         CullingCamera.orthographicSize = Zoom;
         // The zoom tween is killed so it does not overwrite the zoom being set here.
-        DOTween.Kill(_tweenerZoom);
+        _tweenerZoom?.Kill();
         Follower.Target = null;
         transform.position = Vector3.zero;
         transform.rotation = Quaternion.Euler(InitialRotation);

@@ -7,7 +7,7 @@ public class HUDTextPopupItem : MonoBehaviour {
 
     Text _text;
 
-    void Awake () {
+    void Start () {
         _text = GetComponent<Text> ();
 
         // Fades to fully transparent white, then destroys its own GameObject.

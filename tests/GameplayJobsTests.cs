@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using GameGUI;
 using Host;
 using Level.Generator;
@@ -144,6 +145,20 @@ namespace Game.Tests
             Assert.Equal("Bed:0000", Hero.CurrentIntersection.Pattern.name);
             Assert.Equal(State.IdleStanding, Hero.GetCurrentState());
             Assert.Equal(0, Session.HeroStepCountMade);
+            // Only the new hero's beat follows the song manager's beats.
+            var beats = (Delegate)typeof(NSLSongManager).GetField("allTrackEvents", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            Assert.Single(beats.GetInvocationList());
+
+            // Quit from the pause screen once the fallen hero is gone.
+            Commands.Run("wait 2");
+            Commands.Run("tap");
+            Walk(10f, () => Hero.GetCurrentState() == State.FallingDead, false);
+            Commands.Run("wait 2.1");
+            Assert.Null(Hero.HeroModel);
+            Commands.Run("click Screen.HUD OnPauseButtonTap");
+            Commands.Run("click Screen.Pause OnQuitButtonClick");
+            Commands.Run("wait 1");
+            Assert.Contains("state: StateChapterSelect", Look());
         }
 
         [Fact]
@@ -229,10 +244,18 @@ namespace Game.Tests
             Assert.Contains("state Sleeping", Look());
             Assert.Equal(1f, Time.timeScale);
 
+            // Quit, tapped twice while the fall's message fades in: one quit, and the message stays hidden.
+            Commands.Run("tap");
+            Walk(10f, () => Hero.GetCurrentState() == State.FallingDead, false);
+            Commands.Frames(1);
             Commands.Run("click Screen.HUD OnPauseButtonTap");
             Commands.Run("click Screen.Pause OnQuitButtonClick");
+            Commands.Run("click Screen.Pause OnQuitButtonClick");
             Commands.Run("wait 1");
-            Assert.Contains("state: StateChapterSelect", Look());
+            var look = Look();
+            Assert.Contains("state: StateChapterSelect", look);
+            Assert.Contains("screens: Screen.ChapterSelect" + Environment.NewLine, look);
+            Assert.Contains("text MainText: \"You woke up\" (transparent)", look);
             Assert.Equal(1f, Time.timeScale);
         }
 

@@ -140,6 +140,14 @@ namespace Game.Tests
             // The variator applied one of its three variants: the lamp shown, the tree hidden or the rock gone.
             var decor = root.GetComponentsInChildren<Transform>(true).Select(t => t.gameObject).ToList();
             Assert.Equal(1, decor.Count(g => g.name == "Lamp" && g.activeSelf || g.name == "Tree" && !g.activeSelf) + (decor.Any(g => g.name == "Rock") ? 0 : 1));
+
+            // A fall while the message shows: the message keeps its text, the fall's waits its turn.
+            Play(1);
+            Assert.True(Walk(30, () => Look().Contains("text MainText: \"Listen to the wind\"") && Time.timeScale == 1f));
+            Commands.Run("tap");
+            Commands.Run("wait 1");
+            Assert.Equal(HeroControllerStepper.State.FallingDead, Hero.GetCurrentState());
+            Assert.Contains("text MainText: \"Listen to the wind\"", Look());
         }
     }
 }

@@ -59,12 +59,18 @@ namespace GameGUI
 
         public void OnQuitButtonClick()
         {
+            if (_isFading)
+            {
+                return;
+            }
+
             EventAggregator.Publish(new EventHitQuitButton());
             _isFading = true;
             // The hero's listener is switched off before the camera's is switched on, so only one
-            // AudioListener is active during the fade.
-            var ap = Singleton<GameProcessor>.Instance.HeroController.HeroModel.gameObject.GetComponent<AudioListener>();
-            ap.enabled = false;
+            // AudioListener is active during the fade. After a fall the hero model is gone.
+            var hero = Singleton<GameProcessor>.Instance.HeroController.HeroModel;
+            if (hero != null)
+                hero.gameObject.GetComponent<AudioListener>().enabled = false;
             Singleton<CameraController>.Instance.AudioListener.enabled = true;
             Singleton<CameraController>.Instance.FadeIn(_onQuitFadeInComplete);
         }

@@ -22,9 +22,12 @@ namespace GameGUI.Game
 
         public void Clear()
         {
-            // Pending messages are dropped and the texts hidden. Clearing the flag lets the next
-            // ShowMessage call start on the following frame.
+            // Pending messages are dropped, running fades killed and the texts hidden. Clearing the
+            // flag lets the next ShowMessage call start on the following frame.
             _messages.Clear();
+            DOTween.Kill(MainText);
+            DOTween.Kill(SubText);
+            DOTween.Kill(Background);
             HideEverything();
             _isShowingMessageNow = false;
             
@@ -32,8 +35,12 @@ namespace GameGUI.Game
 
         public void ShowMessage(string mainText, string subText, float duration, Color mainColor, Color subColor, bool isShowBG = false)
         {
-            MainText.text = mainText;
-            SubText.text = subText;
+            // A message on screen keeps its texts until it has faded out.
+            if (_isShowingMessageNow == false)
+            {
+                MainText.text = mainText;
+                SubText.text = subText;
+            }
             _messages.Enqueue
             (
                 new Message()
