@@ -66,6 +66,13 @@ namespace Game.Tests
             }
         }
 
+        // A tap, then a walk with no taps until the hero falls off the path.
+        static void TapAndFall(float seconds)
+        {
+            Commands.Run("tap");
+            Walk(seconds, () => Hero.GetCurrentState() == State.FallingDead, false);
+        }
+
         // The patterns spawned so far, in order.
         static string[] Spawned() => GameProcessor.Instance.LevelGen.GetComponentsInChildren<Pattern>(true).Select(p => p.name).ToArray();
 
@@ -133,8 +140,7 @@ namespace Game.Tests
         public void Job5_FallShowsMessageDropsBlocksAndRestarts()
         {
             Play();
-            Commands.Run("tap");
-            Walk(10f, () => Hero.GetCurrentState() == State.FallingDead, false);
+            TapAndFall(10f);
             Commands.Frames(1);
             Assert.Contains("text MainText: \"You woke up\"", Look());
             Commands.Run("wait 2.1");
@@ -151,8 +157,7 @@ namespace Game.Tests
 
             // Quit from the pause screen once the fallen hero is gone.
             Commands.Run("wait 2");
-            Commands.Run("tap");
-            Walk(10f, () => Hero.GetCurrentState() == State.FallingDead, false);
+            TapAndFall(10f);
             Commands.Run("wait 2.1");
             Assert.Null(Hero.HeroModel);
             Commands.Run("click Screen.HUD OnPauseButtonTap");
@@ -172,8 +177,7 @@ namespace Game.Tests
             int saved = state.SavedSessionStat.HeroStepCountMade;
             Assert.InRange(saved, 7, Session.HeroStepCountMade - 1);
             // A tap where no tile is beside turns the hero off the path.
-            Commands.Run("tap");
-            Walk(5f, () => Hero.GetCurrentState() == State.FallingDead, false);
+            TapAndFall(5f);
             Walk(10f, () => Spawned().Last().StartsWith("End"), false);
             var before = Spawned().SkipWhile(n => !n.StartsWith("Checkpoint")).ToArray();
             Commands.Run("wait 6.5");
@@ -245,8 +249,7 @@ namespace Game.Tests
             Assert.Equal(1f, Time.timeScale);
 
             // Quit, tapped twice while the fall's message fades in: one quit, and the message stays hidden.
-            Commands.Run("tap");
-            Walk(10f, () => Hero.GetCurrentState() == State.FallingDead, false);
+            TapAndFall(10f);
             Commands.Frames(1);
             Commands.Run("click Screen.HUD OnPauseButtonTap");
             Commands.Run("click Screen.Pause OnQuitButtonClick");
