@@ -167,7 +167,7 @@ public class BlockMoving : ObjectMover , IIntentExecutor<IntentStartWaypointMovi
     /// </summary>
     private int _getNextWayPointIndex(int currentIndex)
     {
-        bool firstsWP = (currentIndex == 0);
+        bool firstWP = (currentIndex == 0);
         bool lastWP = (currentIndex == WayPoints.Length - 1);
 
         if ((BlockMovingMode == CycleMode.Cycling) || (BlockMovingMode == CycleMode.Random) ||
@@ -186,7 +186,7 @@ public class BlockMoving : ObjectMover , IIntentExecutor<IntentStartWaypointMovi
         }
         else if (BlockMovingMode == CycleMode.YoYo)
         {
-            if (firstsWP && _direction < 0)
+            if (firstWP && _direction < 0)
             {
                 _loopCounter++;
                 _direction = -_direction;

@@ -217,7 +217,7 @@ public class PatternProvider : Singleton<PatternProvider>
 				metaDataContainer.Tags = tagsComponent.TagSet;
 			}
 
-			AnalizeScoreSlots(patternGameObject, metaDataContainer);
+			AnalyzeScoreSlots(patternGameObject, metaDataContainer);
 
 			metasList.Add(metaDataContainer);
 		}
@@ -234,7 +234,7 @@ public class PatternProvider : Singleton<PatternProvider>
 	/// <summary>
 	/// Records how many coin generators the pattern holds, including inactive children.
 	/// </summary>
-	private void AnalizeScoreSlots(GameObject pattern, PatternMetaData meta)
+	private void AnalyzeScoreSlots(GameObject pattern, PatternMetaData meta)
 	{
 		var coins = pattern.GetComponentsInChildren<GeneratePickableCoin>(true);
 		meta.SumScoresSlotCount = coins.Length;

@@ -60,9 +60,9 @@ public class Variator : MonoBehaviour
 	    var result = new List<VariantItem>(Variants.Count);
 	    foreach (var optionVariant in options)
 	    {
-		    int groupdIndex = optionVariant.VariantIndex;
-		    var prob = GetProbFromOriginalUserList(groupdIndex);
-		    var item = result.FirstOrDefault(x => x.VariantIndex == groupdIndex);
+		    int groupIndex = optionVariant.VariantIndex;
+		    var prob = GetProbFromOriginalUserList(groupIndex);
+		    var item = result.FirstOrDefault(x => x.VariantIndex == groupIndex);
 		    if (item == null)
 		    {
 			    result.Add(new VariantItem {Prob = prob, VariantIndex = optionVariant.VariantIndex, Cnt = 1});
@@ -101,12 +101,12 @@ public class Variator : MonoBehaviour
     /// <summary>
     /// Example: with 2 entries in Variants, group index 2 or higher gets weight 1.
     /// </summary>
-    private float GetProbFromOriginalUserList(int groupdIndex)
+    private float GetProbFromOriginalUserList(int groupIndex)
     {
         // Default value for groups
-        if(groupdIndex > Variants.Count-1)
+        if(groupIndex > Variants.Count-1)
             return 1;
 
-        return Variants[groupdIndex].Prob;
+        return Variants[groupIndex].Prob;
     }
 }

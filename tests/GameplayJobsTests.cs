@@ -313,13 +313,13 @@ namespace Game.Tests
                 var chunk = level.Data.ChunkConfigs[1];
                 LevelGeneratorStateData.CreateData(chunk, out var a, new GameLib.Random.RandomHelper(-1));
                 LevelGeneratorStateData.CreateData(chunk, out var b, new GameLib.Random.RandomHelper(-1));
-                var names = a._patterDistribution.Select(d => d.PatternMeta.Name).ToArray();
-                Assert.Equal(names, b._patterDistribution.Select(d => d.PatternMeta.Name));
+                var names = a._patternDistribution.Select(d => d.PatternMeta.Name).ToArray();
+                Assert.Equal(names, b._patternDistribution.Select(d => d.PatternMeta.Name));
                 var min = (int)chunk.Distribution[0].PatternCount.Min + 2;
                 Assert.InRange(names.Length, min, min + 2);
                 Assert.Single(names, "Checkpoint");
-                Assert.Contains(a._patterDistribution, d => d.ChunkDistributionConfig == chunk.Distribution[2] && d.PatternMeta.Tags.HasTag(chunk.Distribution[2].TagExpression));
-                Assert.All(a._patterDistribution.Where(d => d.PatternMeta.Name != "Checkpoint"),
+                Assert.Contains(a._patternDistribution, d => d.ChunkDistributionConfig == chunk.Distribution[2] && d.PatternMeta.Tags.HasTag(chunk.Distribution[2].TagExpression));
+                Assert.All(a._patternDistribution.Where(d => d.PatternMeta.Name != "Checkpoint"),
                     d => Assert.Contains(d.PatternMeta.Tags[0].Name, chunk.Distribution[0].TagExpression));
             }
         }

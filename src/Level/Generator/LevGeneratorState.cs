@@ -75,7 +75,7 @@ public class LevGeneratorState
         //STAGE 1: pick up the pattern to spawn
         
         LevelGeneratorStateData.PatternDistributionItem patternDistrItem =
-            Data._patterDistribution[Data._nextInDistributionPointer];
+            Data._patternDistribution[Data._nextInDistributionPointer];
         PatternProvider.PatternMetaData patMeta = patternDistrItem.PatternMeta;
 
 

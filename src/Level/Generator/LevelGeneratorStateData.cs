@@ -58,7 +58,7 @@ public struct LevelGeneratorStateData {
     /// Planned patterns for the current chunk in spawn order; _nextInDistributionPointer indexes it
     /// and stays below _currentChunkPatternsCount.
     /// </summary>
-    public PatternDistributionItem[] _patterDistribution;
+    public PatternDistributionItem[] _patternDistribution;
     public int _nextInDistributionPointer;
     public int _currentChunkPatternsCount;
 
@@ -182,7 +182,7 @@ public struct LevelGeneratorStateData {
             }
         }
 
-        data._patterDistribution = new PatternDistributionItem[data._currentChunkPatternsCount];
+        data._patternDistribution = new PatternDistributionItem[data._currentChunkPatternsCount];
 
         int currentPatternIndex = 0;
         {
@@ -197,7 +197,7 @@ public struct LevelGeneratorStateData {
                 for (int patternIndex = 0; patternIndex < currentPatternsCount; patternIndex++)
                 {
                     PrepareDistributionItemForPattern(ref data, conf,
-                        ref data._patterDistribution[currentPatternIndex], ref currentScoresToDistribute);
+                        ref data._patternDistribution[currentPatternIndex], ref currentScoresToDistribute);
 
                     currentPatternIndex++;
                 }
@@ -205,7 +205,7 @@ public struct LevelGeneratorStateData {
 
             // The shuffle uses the block stream, so a given seed always gives the same spawn
             // order.
-            data.RandomBlocks.Shuffle(data._patterDistribution);
+            data.RandomBlocks.Shuffle(data._patternDistribution);
             if (_log.Verbose())
             {
                 Debug.Log("patDistribution for current chunk: ");

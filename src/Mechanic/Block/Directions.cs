@@ -15,7 +15,7 @@ namespace Mechanic.Block
             /// Forward to Left step 90 degrees clockwise seen from above. Up and Down implicitly
             /// take 4 and 5, matching the array slots.
             /// </summary>
-            Forward = 0,    // use as index for array&
+            Forward = 0,    // use as index for array
             Right = 1,      // use as index for array
             Backward = 2,   // use as index for array
             Left = 3,       // use as index for array
@@ -64,7 +64,7 @@ namespace Mechanic.Block
         /// </summary>
         /// <param name="heroMovingDirection"></param>
         /// <returns></returns>
-        public static ObjectDirection GetTunrningDirection(ObjectDirection heroMovingDirection)
+        public static ObjectDirection GetTurningDirection(ObjectDirection heroMovingDirection)
         {
             if (heroMovingDirection == ObjectDirection.Forward)
                 return ObjectDirection.Left;

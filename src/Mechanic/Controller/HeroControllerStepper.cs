@@ -383,7 +383,7 @@ namespace Mechanic.Controller
                 rightNext   = GameMath.GetFirstSurfaceWithinRadius(Camera.main, rp, surfaces, 0.15f) != null;
             }
 
-            var turningDirection = Directions.GetTunrningDirection(curDir);
+            var turningDirection = Directions.GetTurningDirection(curDir);
 
             //If one tile next to hero
             if ((leftNext == true && rightNext == false) || (leftNext == false && rightNext == true))
