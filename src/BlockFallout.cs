@@ -61,7 +61,7 @@ public class BlockFallout : MonoBehaviour {
     float tsum = 0;
 
     var triangles = new List<List<Vector3>>(8);
-    var propabs = new List<float>(8);
+    var weights = new List<float>(8);
 
     foreach (var geom in _geoms)
     {
@@ -77,7 +77,7 @@ public class BlockFallout : MonoBehaviour {
             tsum += area;
 
             triangles.Add(tr);
-            propabs.Add(area);
+            weights.Add(area);
           }
         }
       }
@@ -88,7 +88,7 @@ public class BlockFallout : MonoBehaviour {
     if (triangles.Count == 0) {
       return;
     }
-    var index = _rnd.SpawnEvent(propabs.ToArray());
+    var index = _rnd.SpawnEvent(weights.ToArray());
 
     var tri = triangles[index];
 

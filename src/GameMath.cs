@@ -125,12 +125,12 @@ public static class GameMath
     /// </summary>
     public static List<Surface4> GetNeighbours(Vector3 point, float radius, Camera cam)
     {
-        var wpWorld = cam.WorldToScreenPoint(point);
+        var screenPoint = cam.WorldToScreenPoint(point);
         var geometries = Alg.Singleton<GameProcessor>.Instance.GetComponentsInChildren<Geometry>();
 
         // The camera is orthographic
         float unitOnScreenSS = (cam.WorldToScreenPoint(Vector3.zero) - cam.WorldToScreenPoint(Vector3.up)).magnitude; // in screenspace
-        float clampConst = (cam.WorldToScreenPoint(Vector3.zero) - cam.WorldToScreenPoint(Vector3.up * radius)).magnitude;
+        float screenRadius = (cam.WorldToScreenPoint(Vector3.zero) - cam.WorldToScreenPoint(Vector3.up * radius)).magnitude;
 
         List<Surface4> ret = new List<Surface4>(64);
         foreach (var geom in geometries)
@@ -152,8 +152,8 @@ public static class GameMath
                     continue;
                 // Distance in pixels from the surface centre to the point. It is tested against
                 // the radius already converted to pixels.
-                var dist = (cam.WorldToScreenPoint(s.GetWorldCenter()) - wpWorld).magnitude;
-                if (dist < clampConst)
+                var dist = (cam.WorldToScreenPoint(s.GetWorldCenter()) - screenPoint).magnitude;
+                if (dist < screenRadius)
                 {
                     ret.Add(s);
                 }
@@ -243,14 +243,14 @@ public static class GameMath
     /// </summary>
     public static Surface4 GetFirstSurfaceWithinRadius(Camera cam, Vector3 pos, List<Surface4> surfaces, float radiusWS = 0.15f)
     {
-        var wpWorld = cam.WorldToScreenPoint(pos);
+        var screenPoint = cam.WorldToScreenPoint(pos);
 
         // The camera is orthographic
-        float clampConst = (cam.WorldToScreenPoint(pos) - cam.WorldToScreenPoint(pos + Vector3.up * radiusWS)).magnitude;
+        float screenRadius = (cam.WorldToScreenPoint(pos) - cam.WorldToScreenPoint(pos + Vector3.up * radiusWS)).magnitude;
 
         foreach (var sf in surfaces)
         {
-            if (IsCircleOverlapsPolygon4(sf.GetWorldVertexes(), wpWorld, clampConst, cam) == true)
+            if (IsCircleOverlapsPolygon4(sf.GetWorldVertexes(), screenPoint, screenRadius, cam) == true)
             {
                 return sf;
             }

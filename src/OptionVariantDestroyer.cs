@@ -15,9 +15,9 @@ public class OptionVariantDestroyer : OptionVariant
 			Destroy(component);
 		}
 
-		foreach (var gameObject in VariantObjects)
+		foreach (var go in VariantObjects)
 		{
-			Destroy(gameObject);
+			Destroy(go);
 		}
 
 		if (IsDestroyOwnerObject)

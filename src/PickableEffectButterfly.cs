@@ -94,8 +94,8 @@ public class PickableEffectButterfly : PickableEffect
 			p0 = transform.position;
 			p1 = p0 + transform.forward*ControlPointMultiplier;
 
-			var state2 = (StateGameplay) AppStateManager.Instance.GetState(typeof (StateGameplay));
-			var screen = state2.ScreenHUD;
+			var gameplayState = (StateGameplay) AppStateManager.Instance.GetState(typeof (StateGameplay));
+			var screen = gameplayState.ScreenHUD;
 			_scorePosition = screen.GetScorePosition();
 		}
 		else if (state == State.Done)

@@ -67,8 +67,8 @@ public class PickableEffectStar : PickableEffect
 			p0 = Star.transform.position;
 			p1 = p0 + Star.transform.forward*ControlPointMultiplier;
 
-			var state2 = (StateGameplay) AppStateManager.Instance.GetState(typeof (StateGameplay));
-			var screen = state2.ScreenHUD;
+			var gameplayState = (StateGameplay) AppStateManager.Instance.GetState(typeof (StateGameplay));
+			var screen = gameplayState.ScreenHUD;
 			_starPosition = screen.GetStarPosition();
 		}
 		else if (state == State.Done)

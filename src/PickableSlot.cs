@@ -11,19 +11,19 @@ public class PickableSlot : MonoBehaviour
 	public void OnPickup()
     {
 		//Apply pickable
-		AffectHolder pickableEffect = PickableObject != null ? PickableObject.GetComponent<AffectHolder>() : null;
-		if (pickableEffect)
+		AffectHolder affectHolder = PickableObject != null ? PickableObject.GetComponent<AffectHolder>() : null;
+		if (affectHolder)
 		{
-			pickableEffect.Apply(-1);
+			affectHolder.Apply(-1);
 		}
 
 		if (PickableObject != null)
 		{
-			PickableEffect pickableEffectData = PickableObject.GetComponent<PickableEffect>();
+			PickableEffect pickableEffect = PickableObject.GetComponent<PickableEffect>();
 
-			if (pickableEffectData != null)
+			if (pickableEffect != null)
 			{
-				pickableEffectData.StartPickableEffect();
+				pickableEffect.StartPickableEffect();
 			}
 		}
 	}

@@ -109,18 +109,17 @@ public class LevGeneratorState
 
         //Configure checkpoint patterns
         if (patMeta.Tags.HasTag("checkpoint") && AppStateManager.Instance != null) {
-            StateGameplay state = AppStateManager.Instance.GetState(typeof(StateGameplay)) as StateGameplay;
-            Checkpoint _checkpoint = inst.GetComponent<Checkpoint>();
+            Checkpoint checkpoint = inst.GetComponent<Checkpoint>();
             // Data is a struct, so the checkpoint gets a copy; the edits below change only the
             // restoration state, not live generation.
-            _checkpoint.RestorationState = Data;
-            _checkpoint.RestorationState.RandomBlocks.SetCurrentSeed(currentSeed);
+            checkpoint.RestorationState = Data;
+            checkpoint.RestorationState.RandomBlocks.SetCurrentSeed(currentSeed);
             // On restore, generation restarts from this pattern's entry point, with the rightmost
             // geometry equal to the pointer so spawning resumes at once.
-            _checkpoint.RestorationState.ProgressionPointer = _checkpoint.RestorationState.CurrentExit;
-            _checkpoint.RestorationState.MostRightGeometry = _checkpoint.RestorationState.ProgressionPointer;
+            checkpoint.RestorationState.ProgressionPointer = checkpoint.RestorationState.CurrentExit;
+            checkpoint.RestorationState.MostRightGeometry = checkpoint.RestorationState.ProgressionPointer;
 
-            _checkpoint.RestorationSessionStats = GameProcessor.Instance.SessionStat;
+            checkpoint.RestorationSessionStats = GameProcessor.Instance.SessionStat;
         }
 
         //STAGE 2: scores distribution

@@ -67,8 +67,8 @@ public class LevelGenerator : MonoBehaviour
         
         //patterns spawning
         if (_spawningUpdates.Count != 0 && !_isGeneratingCoroutine) { 
-            Vector3 direction = _spawningUpdates.Dequeue();
-            StartCoroutine(GeneratePatterns(direction)); 
+            Vector3 pointerPos = _spawningUpdates.Dequeue();
+            StartCoroutine(GeneratePatterns(pointerPos)); 
         }
     }
 

@@ -155,11 +155,11 @@ namespace Mechanic.Controller
 
             IsDead = true;
 
-            var hero = new Events.Gameplay.EventHeroDead();
-            hero.Intersection = CurrentIntersection;
-            hero.levelId = Alg.Singleton<GameProcessor>.Instance.LevelGen.LevelConfig.name;
-            hero.heroSpeed  = _speedProcessor.CurrentSpeed;
-            Events.EventAggregator.Publish(hero);
+            var eventDead = new Events.Gameplay.EventHeroDead();
+            eventDead.Intersection = CurrentIntersection;
+            eventDead.levelId = Alg.Singleton<GameProcessor>.Instance.LevelGen.LevelConfig.name;
+            eventDead.heroSpeed  = _speedProcessor.CurrentSpeed;
+            Events.EventAggregator.Publish(eventDead);
         }
 
         protected Surface4 GetSpawningSurface(Pattern pat)

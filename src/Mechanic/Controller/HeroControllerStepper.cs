@@ -176,11 +176,10 @@ namespace Mechanic.Controller
                     // This ratio is read before _curRotationTime advances, so the first frame of a
                     // step keeps the start rotation. It is not clamped, and Quaternion.Lerp clamps
                     // its argument to 1.
-                    var deltaTime = _curRotationTime / _curRotationDuration;
+                    var rotationProgress = _curRotationTime / _curRotationDuration;
 
                     _curRotationTime += Time.deltaTime;
-                    var rotation = Quaternion.Lerp(_startRotation, targetRot, deltaTime);
-                    HeroModel.transform.rotation = rotation;
+                    HeroModel.transform.rotation = Quaternion.Lerp(_startRotation, targetRot, rotationProgress);
                 }
 
                 // The move ends only after the elapsed time exceeds the duration.
@@ -324,9 +323,9 @@ namespace Mechanic.Controller
             {
                 // Because distance equals DistancePerStep here, this value is just CurrentSpeed,
                 // and it is logged under the label "Speed".
-                var time = _speedProcessor.CurrentSpeed * (distance / _speedProcessor.DistancePerStep);
+                var speed = _speedProcessor.CurrentSpeed * (distance / _speedProcessor.DistancePerStep);
 
-                Debug.Log("<color=magenta>DoStep Dist " + distance + " Speed " + time + " Time " + (timeLinear / 2) +
+                Debug.Log("<color=magenta>DoStep Dist " + distance + " Speed " + speed + " Time " + (timeLinear / 2) +
                           "</color>");
             }
         }
@@ -431,11 +430,10 @@ namespace Mechanic.Controller
         private bool IsPointerOverEventSystemObject()
         {
             //To check whether the user touches the UI(buttons, etc.) and not the game elements
-            var result = Input.touchCount > 0
+            return Input.touchCount > 0
                            && Input.GetTouch(0).phase == TouchPhase.Began
                            && UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId)
                          || UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject();
-            return result;
         }
 
         private void StartTransitionMove(Surface4 targetSurface, float duration)

@@ -40,10 +40,10 @@ namespace Mechanic.Geometry
 
         }
 
-        internal void Initialize(MeshFilter mf, Geometry gmr)
+        internal void Initialize(MeshFilter mf, Geometry geometry)
         {
             _meshFilter = mf;
-            Geometry    = gmr;
+            Geometry    = geometry;
         }
 
         public int GetTrianglesCount()
