@@ -76,14 +76,14 @@ namespace Mechanic.Geometry
             mySequence.Append(
                 block.DOLocalMove(block.localPosition - normal * Conf.BlockShakeLen, Conf.BlockShakeTime)
                     .SetLoops(2, LoopType.Yoyo)
-                    .SetEase(Ease.InOutCubic));
+                    .SetEase(Conf.BlockShakingEase));
             return mySequence;
         }
         
         public void StepOn()
         {
             if (TileModel != null)
-                StartBlockShaking(TileModel, 0, transform.transform.up);
+                StartBlockShaking(TileModel, 0, transform.up);
             OnStepped?.Invoke();
         }
 
