@@ -19,9 +19,7 @@ public class LevelConfigContainer : MonoBehaviour
     public Level.Generator.LevelConfiguration GetRandomLevel(int chapter)
     {
         var random = new RandomHelper(-1);
-        var level = random.FromArray<Level.Generator.LevelConfiguration>(Chapters[chapter].Levels);
-
-        return level;
+        return random.FromArray<Level.Generator.LevelConfiguration>(Chapters[chapter].Levels);
     }
 
     public Level.Generator.LevelConfiguration GetLevel(int chapterIndex, int levelIndex)
@@ -31,7 +29,6 @@ public class LevelConfigContainer : MonoBehaviour
         chapterIndex = Mathf.Clamp(chapterIndex, 0, Chapters.Length - 1);
         levelIndex = Mathf.Clamp(levelIndex, 0, Chapters[chapterIndex].Levels.Length - 1);
 
-        var level = Chapters[chapterIndex].Levels[levelIndex];
-        return level;
+        return Chapters[chapterIndex].Levels[levelIndex];
     }
 }

@@ -283,8 +283,6 @@ public class PatternProvider : Singleton<PatternProvider>
 		if (textAsset == null)
 			return null;
 
-		var list = JsonUtility.FromJson<PatternMetaDataList>(textAsset.text);
-
-		return list;
+		return JsonUtility.FromJson<PatternMetaDataList>(textAsset.text);
 	}
 }

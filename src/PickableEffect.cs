@@ -33,7 +33,7 @@ public class PickableEffect : MonoBehaviour
                 pos = GameProcessor.Instance.HeroController.HeroModel.transform.position;
             }
 
-			var fx = Instantiate(PrefabFxPickup, pos, Quaternion.identity) as GameObject;
+			var fx = Instantiate(PrefabFxPickup, pos, Quaternion.identity);
 			fx.transform.parent = transform.parent;
 		}
     }

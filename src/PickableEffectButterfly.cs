@@ -105,7 +105,7 @@ public class PickableEffectButterfly : PickableEffect
 			if (PrefabFxDisappear)
 			{
 				var pos = transform.position;
-				var fx = Instantiate(PrefabFxDisappear, pos, Quaternion.identity) as GameObject;
+				var fx = Instantiate(PrefabFxDisappear, pos, Quaternion.identity);
 				// Parented to the camera so the effect stays with the HUD view.
 				fx.transform.parent = _camera.transform;
 			}

@@ -76,7 +76,7 @@ public class PickableEffectStar : PickableEffect
 			if (PrefabFxDisappear)
 			{
 				var pos = transform.position;
-				var fx = Instantiate(PrefabFxDisappear, pos, Quaternion.identity) as GameObject;
+				var fx = Instantiate(PrefabFxDisappear, pos, Quaternion.identity);
 				fx.transform.parent = _camera.transform;
 			}
 

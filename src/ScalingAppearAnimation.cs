@@ -25,10 +25,8 @@ public class ScalingAppearAnimation : AppearAnimation
 
     protected override void PlayAppearAnimation(float startDelay, float duration)
     {
-        Sequence mySequence = DOTween.Sequence();
-
         appearingAnimation =
-        mySequence.AppendInterval(startDelay)
+        DOTween.Sequence().AppendInterval(startDelay)
             .Append(block.transform.DOScale(originalScale, duration).SetEase(Conf.BlockAppearingEase))
             .AppendCallback(() => finishedAppearing());
     }

@@ -2,7 +2,7 @@ using DG.Tweening;
 using Mechanic.Geometry;
 using UnityEngine;
 
-public partial class SpinningAppearAnimation : AppearAnimation
+public class SpinningAppearAnimation : AppearAnimation
 {
     private Sequence appearingAnimation;
     private Quaternion originalRotation;
@@ -24,10 +24,8 @@ public partial class SpinningAppearAnimation : AppearAnimation
 
     protected override void PlayAppearAnimation(float startDelay, float duration)
     {
-        Sequence mySequence = DOTween.Sequence();
-
         appearingAnimation =
-        mySequence.AppendInterval(startDelay)
+        DOTween.Sequence().AppendInterval(startDelay)
             .Append(block.transform.DOLocalRotateQuaternion(originalRotation, duration).SetEase(Conf.BlockAppearingEase))
             .AppendCallback(() => finishedAppearing());
     }

@@ -73,7 +73,7 @@ public class Teleporter : MonoBehaviour,
         
         // enter it
         // play sound and effect
-        GameObject teleVFX = (GameObject) Instantiate(Singleton<HolderImpl>.Instance.Prefabs["TeleportVFX"], posOfDoor.position, Quaternion.identity);
+        GameObject teleVFX = Instantiate(Singleton<HolderImpl>.Instance.Prefabs["TeleportVFX"], posOfDoor.position, Quaternion.identity);
         teleVFX.GetComponent<TeleportVFX>().ShowParticles(0f);
 
     }

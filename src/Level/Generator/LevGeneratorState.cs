@@ -92,7 +92,7 @@ public class LevGeneratorState
         // The prefab is deactivated before Instantiate so the copy is inactive and no Awake or
         // OnEnable runs before it is set up; it is re-enabled right after.
         prefab.SetActive(false);
-        GameObject inst = UnityEngine.Object.Instantiate(prefab, Data.CurrentExit, Quaternion.identity) as GameObject;
+        GameObject inst = UnityEngine.Object.Instantiate(prefab, Data.CurrentExit, Quaternion.identity);
         prefab.SetActive(true);
         
         Pattern pattern = inst.GetComponent<Pattern>();

@@ -54,7 +54,7 @@ namespace Mechanic.Controller
             Surface4 surface = GetSpawningSurface(pattern);
             Mechanic.Geometry.Block block = surface.Geometry.Block;
 
-            var heroObj = Instantiate(HeroModelPrefab, surface.GetWorldCenter(), Quaternion.identity) as GameObject;
+            var heroObj = Instantiate(HeroModelPrefab, surface.GetWorldCenter(), Quaternion.identity);
 
             HeroModel = heroObj.GetComponent<HeroModel>();
             HeroModel.Init(this);
