@@ -65,12 +65,12 @@ public class CameraController : Singleton<CameraController>
         _rotationTweener.Kill(true);
     }
 
-    void RotationFinishCallback(bool IsFreezeGameTime, RotationFinishCallbackDelegate externalCallback)
+    void RotationFinishCallback(bool isFreezeGameTime, RotationFinishCallbackDelegate externalCallback)
     {
         // The time scale is popped only while the GameProcessor still exists.
         if (Singleton<GameProcessor>.Instance != null)
         {
-            if (IsFreezeGameTime)
+            if (isFreezeGameTime)
             {
                 Singleton<GameProcessor>.Instance.TimeScaleManager.Pop(_timeScaleLevel);
             }

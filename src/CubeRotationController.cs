@@ -92,10 +92,10 @@ public class CubeRotationController : MonoBehaviour, GameLib.GestureDetector.ILi
         _initialAngles = transform.localEulerAngles;
 
         // Vector3.left.x is -1, so this target is initial Y plus 90.
-        Vector3 desiredDir = new Vector3(_initialAngles.x, _initialAngles.y - 90f * Vector3.left.x, _initialAngles.z);
-        desiredDir.x = desiredDir.z = 0f;
+        Vector3 targetAngles = new Vector3(_initialAngles.x, _initialAngles.y - 90f * Vector3.left.x, _initialAngles.z);
+        targetAngles.x = targetAngles.z = 0f;
 
-        transform.DOLocalRotate(desiredDir, 0.8f).OnComplete(_onRotationComplete);
+        transform.DOLocalRotate(targetAngles, 0.8f).OnComplete(_onRotationComplete);
 
         _currentIndex -= 1;
         // Wraps from 0 down to 1 rather than to chapCount - 1.
@@ -121,11 +121,11 @@ public class CubeRotationController : MonoBehaviour, GameLib.GestureDetector.ILi
         _initialAngles = transform.localEulerAngles;
 
         // Vector3.right.x is 1, so this target is initial Y minus 90.
-        Vector3 desiredDir = new Vector3(_initialAngles.x, _initialAngles.y - 90f*Vector3.right.x, _initialAngles.z);
+        Vector3 targetAngles = new Vector3(_initialAngles.x, _initialAngles.y - 90f*Vector3.right.x, _initialAngles.z);
         
-        desiredDir.x = desiredDir.z = 0f;
+        targetAngles.x = targetAngles.z = 0f;
 
-        transform.DOLocalRotate(desiredDir, 0.8f).OnComplete(_onRotationComplete);
+        transform.DOLocalRotate(targetAngles, 0.8f).OnComplete(_onRotationComplete);
 
         _currentIndex += 1;
         // Cycles 0, 1, 0; Abs has no effect because the value is never negative here.

@@ -97,12 +97,12 @@ namespace GameGUI
 
             // Kept for the fade callback, which runs after this method returns.
             _chapterIndex = buttonIndex;
-            Singleton<CameraController>.Instance.FadeIn(_onQuitFadeInComplete);
+            Singleton<CameraController>.Instance.FadeIn(_onPlayFadeInComplete);
         }
 
-        public void _onQuitFadeInComplete()
+        public void _onPlayFadeInComplete()
         {
-            Debug.Log("_onQuitFadeInComplete");
+            Debug.Log("_onPlayFadeInComplete");
             EventAggregator.Publish(new EventStartLevelLoading());
             var gameplay = AppStateManager.Instance.GetState(typeof(StateGameplay)) as StateGameplay;
             gameplay.RestartSession();
