@@ -17,7 +17,6 @@ public class HUDTextPopupItem : MonoBehaviour {
     }
 
     public void SetText (string text) {
-        var _text = GetComponent<Text> ();
-        _text.text = text;
+        GetComponent<Text> ().text = text;
     }
 }

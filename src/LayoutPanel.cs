@@ -67,8 +67,7 @@ public class LayoutPanel : MonoBehaviour
        // Every saved slot coordinate must fall inside Size, or no cell matches it.
        foreach (var slot in layoutSaveData.Slots) {
            var slotObj = Grid.Cells.FirstOrDefault(gr => gr.GetComponent<GridCell>().GetPosition() == slot.Coord);
-           var sl = slotObj.GetComponent<GridCell>();
-           sl.SetControl(slot.name);
+           slotObj.GetComponent<GridCell>().SetControl(slot.name);
        }
     }
 }

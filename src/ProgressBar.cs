@@ -27,6 +27,6 @@ public class ProgressBar: MonoBehaviour
         TextMaxVal.text = MaxVal.ToString();
         TextCurVal.text = CurVal.ToString();
         // Casts to float to avoid integer division. 3 of 12 gives 0.25.
-        BarMask.fillAmount = (float) CurVal/(float) MaxVal;
+        BarMask.fillAmount = (float) CurVal/MaxVal;
     }
 }

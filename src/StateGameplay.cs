@@ -144,8 +144,7 @@ public class StateGameplay: AppStateManager.IAppState
         Destroy(_heroController.gameObject);
         Alg.Singleton<GameProcessor>.KillGameObject();
         Alg.Singleton<AffectManager>.KillGameObject();
-        var singlemsg = Alg.Singleton<GameGUI.Game.SingleMessage>.Instance;
-        singlemsg.Clear();
+        Alg.Singleton<GameGUI.Game.SingleMessage>.Instance.Clear();
     }
 
     [SuppressMessage("ReSharper", "UnusedMember.Local")]

@@ -13,8 +13,7 @@ public class StateWelcome : AppStateManager.IAppState
     public override void AppStateEnter(bool animated)
     {
         GUI.PushScreen("Screen.Welcome");
-        var cor = Loading();
-        StartCoroutine(cor);
+        StartCoroutine(Loading());
     }
 
     private IEnumerator Loading()
