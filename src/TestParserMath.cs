@@ -58,17 +58,13 @@ public class TestParserMath : MonoBehaviour {
         // An unknown operator leaves the placeholder text as the result value.
         Token evaluationResult=new Token(TokenType.Number, "numeric value");
         if (oprtr.Value=="+") {
-            var numAsStr = (int.Parse(operand1.Value) + int.Parse(operand2.Value)).ToString();
-            evaluationResult.Value = numAsStr;
+            evaluationResult.Value = (int.Parse(operand1.Value) + int.Parse(operand2.Value)).ToString();
         } else if (oprtr.Value == "/") {
-            var numAsStr1 = (int.Parse(operand1.Value) / int.Parse(operand2.Value)).ToString();
-            evaluationResult.Value=numAsStr1;
+            evaluationResult.Value = (int.Parse(operand1.Value) / int.Parse(operand2.Value)).ToString();
         } else if (oprtr.Value == "-") {
-            var numAsStr2 = (int.Parse(operand1.Value) - int.Parse(operand2.Value)).ToString();
-            evaluationResult.Value = numAsStr2;
+            evaluationResult.Value = (int.Parse(operand1.Value) - int.Parse(operand2.Value)).ToString();
         } else if (oprtr.Value == "*") {
-            var numAsStr3 = (int.Parse(operand1.Value) * int.Parse(operand2.Value)).ToString();
-            evaluationResult.Value = numAsStr3;
+            evaluationResult.Value = (int.Parse(operand1.Value) * int.Parse(operand2.Value)).ToString();
         }
         return evaluationResult;
     }

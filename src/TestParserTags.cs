@@ -19,10 +19,10 @@ public class TestParserTags : MonoBehaviour
         Debug.Log($"Found objects: {_objects.Length}");
 
 
-        var taked = GetFiltered(_objects, TakeTags);
+        var taken = GetFiltered(_objects, TakeTags);
         Debug.Log($"Filtered, using filter ({TakeTags}):");
 
-        foreach (var it in taked) {
+        foreach (var it in taken) {
             Debug.Log($"Object {it.name}" + 
                 $" ------- {(it.GetComponent<Tags>() != null ? it.GetComponent<Tags>().GetDbgString() : "no tags")}");
         }
@@ -73,9 +73,7 @@ public class TestParserTags : MonoBehaviour
             // A new parser is built per object over the same token list, now set to this object's
             // values.
             BooleanLogicParser.Parser parser = new BooleanLogicParser.Parser(tokens);
-            bool result = parser.Parse();
-
-            if (result == true)
+            if (parser.Parse())
                 ret.Add(obj);
         }
 
